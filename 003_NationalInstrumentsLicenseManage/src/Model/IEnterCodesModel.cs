@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace NationalInstruments.LicenseManagement.UI.Model
+{
+    internal interface IEnterCodesModel
+    {
+        List<string> EnteredCodes { get; set; }
+    }
+}
