@@ -244,11 +244,12 @@ namespace NationalInstruments.PackageManagement.Core
         /// With <paramref name="installedOnly"/> a dependency not installed is skipped; otherwise it
         /// is an error. EULA packages (Plugin: eula) are left out unless <paramref name="includeEulas"/>.
         /// The result holds the starting packages too; those from files have Filename = the file name.
+        /// With <paramref name="feeds"/> given, packages come from those feeds only (installed ones are not used).
         /// </summary>
-        public List<PackageMetadata> ListDependencies(IEnumerable<string> packageStrings, IEnumerable<string> packageFiles, bool installedOnly, bool includeEulas)
+        public List<PackageMetadata> ListDependencies(IEnumerable<string> packageStrings, IEnumerable<string> packageFiles, bool installedOnly, bool includeEulas, IEnumerable<string> feeds = null)
         {
-            var installed = GetInstalledPackages();
-            var available = installedOnly ? new List<PackageMetadata>() : GetAvailablePackages();
+            var installed = feeds != null ? new List<PackageMetadata>() : GetInstalledPackages();
+            var available = feeds != null ? feeds.SelectMany(ReadFeed).ToList() : installedOnly ? new List<PackageMetadata>() : GetAvailablePackages();
             var result = new List<PackageMetadata>();
             var pending = new Queue<PackageMetadata>();
             foreach (var id in (packageStrings ?? Enumerable.Empty<string>()).Select(PackageId.Parse))
