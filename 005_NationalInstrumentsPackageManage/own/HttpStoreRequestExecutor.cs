@@ -45,7 +45,7 @@ namespace NationalInstruments.PackageManagement.Store
                     body = await postParameters.ReadAsByteArrayAsync();
                 }
             }
-            catch (Exception ex) when (ex is UriFormatException || ex is ArgumentException || ex is NullReferenceException)
+            catch (Exception ex) when (ex is UriFormatException || ex is InvalidOperationException)
             {
                 throw new InvalidRequestException(requestUri, getParameters, postParameters, requestHeaders, ex);
             }
