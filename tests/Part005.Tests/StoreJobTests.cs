@@ -92,6 +92,9 @@ namespace Part005.Tests
                 store.StoreVersion = StoreApi.StoreDefaultVersion;
                 await store.InitAsync(factory, CultureInfo.InvariantCulture);
                 Assert.Equal(3, (await store.GetCategoriesAsync(new StoreParameters())).Count);
+                var asked = _server.Requests.Count(r => r.Url.AbsolutePath.StartsWith("/locator/"));
+                await store.InitAsync(factory, CultureInfo.InvariantCulture);
+                Assert.Equal(asked, _server.Requests.Count(r => r.Url.AbsolutePath.StartsWith("/locator/")));
             }
             finally
             {
