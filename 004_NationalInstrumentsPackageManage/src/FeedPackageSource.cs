@@ -7,7 +7,8 @@ namespace NationalInstruments.PackageManagement.Deployment
 {
     /// <summary>
     /// A <see cref="SelfContainedSource"/> over the feeds of a product read back from an installer:
-    /// the packages of those feeds are copied into the pool when the deployment is exported.
+    /// the main package and its dependencies, found in those feeds, are copied into the pool when
+    /// the deployment is exported.
     /// </summary>
     public class FeedPackageSource : SelfContainedSource
     {
@@ -40,15 +41,13 @@ namespace NationalInstruments.PackageManagement.Deployment
         }
 
         /// <summary>
-        /// Copies the packages of the feeds into the pool.
+        /// Copies the main package and its dependencies, found in the feeds, into the pool.
         /// </summary>
         internal override async Task<Dictionary<PackageMetadata, string>> Export(DeploymentExportInformation exportInfo)
         {
             ProvidedPackages.Clear();
-            foreach (var feedPath in FeedPaths)
-            {
-                ProvidedPackages.AddRange(await PackageManagerHelper.GetRepoContentsAsync(feedPath, exportInfo.PackageManager));
-            }
+            ProvidedPackages.AddRange(await Task.Run(() => exportInfo.PackageManager.ListDependencies(
+                new[] { _mainPackage.PackageString }, null, false, true, FeedPaths)));
 
             exportInfo.CancellationToken.ThrowIfCancellationRequested();
             var exportedPackages = new Dictionary<PackageMetadata, string>();
