@@ -1,7 +1,6 @@
 using System.IO;
 using ActiproSoftware.SyntaxEditor;
 using LangAddOn.Language;
-using ASErrorHandler;
 using System.Reflection;
 using System.Threading;
 

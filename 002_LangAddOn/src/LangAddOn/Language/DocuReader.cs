@@ -1,5 +1,6 @@
 using System;
 using System.Xml.XPath;
+using LangAddOn.Interfaces;
 
 namespace LangAddOn.Language
 {

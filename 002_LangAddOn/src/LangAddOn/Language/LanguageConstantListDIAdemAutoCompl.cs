@@ -2,7 +2,6 @@ using System.Collections;
 using System.Drawing.Design;
 
 using ActiproSoftware.SyntaxEditor.Addons.DotNet;
-using IECore;
 
 using LangAddOn.Language;
 

@@ -171,7 +171,7 @@ namespace LangAddOn.Language
                     bool bGotTypeLibObject = copiedDef.GetTypeLibInfoObj();
                     // When the definition gives no type library info and its source kind is still
                     // unknown, LibrarySource is tried as a ProgID through the COM object cache.
-                    if (false == bGotTypeLibObject && copiedDef.LibrarySourceType == TokenDefinition.LibSource.eUnknown)
+                    if (false == bGotTypeLibObject && copiedDef.LibrarySourceType == TokenDefinition.LibSource.eUndefined)
                     {
                         //load ComObjects in internal XML Cache
                         TokenDefinition tempDef = null;

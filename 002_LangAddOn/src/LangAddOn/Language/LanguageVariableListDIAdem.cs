@@ -1,4 +1,4 @@
-using IntelliHelper;
+using static LangAddOn.Language.IntelliHelper;
 
 namespace LangAddOn.Language
 {

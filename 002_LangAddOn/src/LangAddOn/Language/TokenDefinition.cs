@@ -18,6 +18,8 @@ namespace LangAddOn.Language
             eFileBased,
             eVBSClassBased,
             eUndefined,
+            // Not resolved further, but documented by a doc XML file like a file-based library.
+            eUndefinedIsFileBased,
         }
 
         String m_sgTokenText = "";

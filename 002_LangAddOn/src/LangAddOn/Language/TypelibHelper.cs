@@ -762,7 +762,7 @@ namespace LangAddOn.Language
 					// A parameterless getter or function that is called with arguments, or is a
 					// property get, is treated as a collection access. In that case an implicit
 					// "Item" token is inserted after it, unless the next token is already "Item".
-					if (memberItem.Value.DescType == DescKind.FUNCDESC && foundObjectItem == true
+					if (memberItem.Value.DescType == DescriptorType.FUNCDESC && foundObjectItem == true
 						&& memberItem.Value.ParamCount == 0 && oTokenDefTreeCurrItem.IsMethod && (oTokenDefTreeCurrItem.ParameterCount > 0
 						                                                                          || memberItem.Value.InvokeKind == Lang_AddOn_VBS.InvokeKinds.INVOKE_PROPERTYGET)
 						&& string.IsNullOrEmpty(sgInterfaceIdent) == false)

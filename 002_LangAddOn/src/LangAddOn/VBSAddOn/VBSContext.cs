@@ -1868,7 +1868,7 @@ namespace LangAddOn.VBSAddOn
 					ilist.AddItemsForAutoComplete( ref sortedMemberListItems );
 				}
 
-				List<string> knownIdentifierNames = LanguageVBSExtensions.GetIdentifierListNames();
+				List<string> knownIdentifierNames = new List<string>(LanguageVBSExtensions.GetIdentifierListNames());
 				foreach( string currIdentifier in knownIdentifierNames )
 				{
 					LanguageIdentifierList identList = LanguageVBSExtensions.GetIdentifierList(currIdentifier);

@@ -162,11 +162,11 @@ namespace LangAddOn.VBSAddOn
             this.ErrorDisplayEnabled = true;
 
             // Register lexical states
-            this.LexicalStates.Add(new DefaultLexicalState((int)VBSLexicalState.Default, "DefaultState"));
+            this.LexicalStates.Add(new DefaultLexicalState((int)VBSLexicalStateID.Default, "DefaultState"));
             this.DefaultLexicalState = this.LexicalStates["DefaultState"];
 
             // Set highlight key-to-lexical state association
-            this.LexicalStates[(int)VBSLexicalState.Default].DefaultHighlightingStyle = this.HighlightingStyles["DefaultStyle"];
+            this.LexicalStates[(int)VBSLexicalStateID.Default].DefaultHighlightingStyle = this.HighlightingStyles["DefaultStyle"];
 
         }
 
@@ -274,7 +274,7 @@ namespace LangAddOn.VBSAddOn
 
             // Keyword IDs must form one contiguous range between FirstKeyword and LastKeyword,
             // because both this method and the highlighter test membership by range alone.
-            if (((int)VBSTokenID.FirstKeyword <= tokenID) && (tokenID <= (int)VBSTokenID.LastKeyword)) {
+            if (((int)VBSTokenID.KeywordStart <= tokenID) && (tokenID <= (int)VBSTokenID.KeywordEnd)) {
 
                 // Get the token key
                 string tokenKey = VBSTokenID.GetTokenKey(tokenID);
@@ -290,78 +290,78 @@ namespace LangAddOn.VBSAddOn
             }
             else {
                 switch (tokenID) {
-                    case (int)VBSTokenID.DocumentEndMarker:
+                    case (int)VBSTokenID.DocumentEnd:
                         return "Document end";
                     case (int)VBSTokenID.Whitespace:
                         return "Whitespace";
                     case (int)VBSTokenID.LineTerminator:
                         return "Line terminator";
 
-                    case (int)VBSTokenID.SingleQuoteComment:
+                    case (int)VBSTokenID.SingleLineComment:
                         return "Single-line comment";
                     case (int)VBSTokenID.RemComment:
                         return "Rem comment";
-                    case (int)VBSTokenID.TripleSingleQuote:
+                    case (int)VBSTokenID.DocumentationCommentDelimiter:
                         return "'''";
                     case (int)VBSTokenID.DocumentationCommentText:
                         return "Documentation comment text";
                     case (int)VBSTokenID.DocumentationCommentTag:
                         return "Documentation comment tag";
-                    case (int)VBSTokenID.IntegerNumber:
+                    case (int)VBSTokenID.DecimalIntegerLiteral:
                         return "Integer number";
-                    case (int)VBSTokenID.HexadecimalNumber:
+                    case (int)VBSTokenID.HexadecimalIntegerLiteral:
                         return "Hexidecimal integer number";
-                    case (int)VBSTokenID.OctalNumber:
+                    case (int)VBSTokenID.OctalIntegerLiteral:
                         return "Octal integer number";
-                    case (int)VBSTokenID.FloatingPointNumber:
+                    case (int)VBSTokenID.FloatingPointLiteral:
                         return "Floating point number";
-                    case (int)VBSTokenID.Character:
+                    case (int)VBSTokenID.CharacterLiteral:
                         return "Character";
-                    case (int)VBSTokenID.String:
+                    case (int)VBSTokenID.StringLiteral:
                         return "String";
-                    case (int)VBSTokenID.Date:
+                    case (int)VBSTokenID.DateLiteral:
                         return "Date";
                     case (int)VBSTokenID.Identifier:
                         return "Identifier";
 
-                    case (int)VBSTokenID.Underscore:
+                    case (int)VBSTokenID.LineContinuation:
                         return "_";
                     case (int)VBSTokenID.OpenParenthesis:
                         return "(";
                     case (int)VBSTokenID.CloseParenthesis:
                         return ")";
-                    case (int)VBSTokenID.OpenBrace:
+                    case (int)VBSTokenID.OpenCurlyBrace:
                         return "{";
-                    case (int)VBSTokenID.CloseBrace:
+                    case (int)VBSTokenID.CloseCurlyBrace:
                         return "}";
                     case (int)VBSTokenID.Comma:
                         return ",";
-                    case (int)VBSTokenID.Period:
+                    case (int)VBSTokenID.Dot:
                         return ".";
                     case (int)VBSTokenID.Colon:
                         return ":";
                     case (int)VBSTokenID.ColonEquals:
                         return ":=";
 
-                    case (int)VBSTokenID.Bang:
+                    case (int)VBSTokenID.ExclamationPoint:
                         return "!";
-                    case (int)VBSTokenID.Ampersand:
+                    case (int)VBSTokenID.StringConcatination:
                         return "&";
-                    case (int)VBSTokenID.Asterisk:
+                    case (int)VBSTokenID.Multiplication:
                         return "*";
-                    case (int)VBSTokenID.Plus:
+                    case (int)VBSTokenID.Addition:
                         return "+";
-                    case (int)VBSTokenID.Minus:
+                    case (int)VBSTokenID.Subtraction:
                         return "-";
-                    case (int)VBSTokenID.Slash:
+                    case (int)VBSTokenID.FloatingPointDivision:
                         return "/";
-                    case (int)VBSTokenID.Backslash:
+                    case (int)VBSTokenID.IntegerDivision:
                         return "\\";
-                    case (int)VBSTokenID.Caret:
+                    case (int)VBSTokenID.Exponentiation:
                         return "^";
                     case (int)VBSTokenID.LessThan:
                         return "<";
-                    case (int)VBSTokenID.EqualsEquals:
+                    case (int)VBSTokenID.Equality:
                         return "==";
                     case (int)VBSTokenID.GreaterThan:
                         return ">";
@@ -369,30 +369,30 @@ namespace LangAddOn.VBSAddOn
                         return "<=";
                     case (int)VBSTokenID.GreaterThanOrEqual:
                         return ">=";
-                    case (int)VBSTokenID.LessThanGreaterThan:
+                    case (int)VBSTokenID.Inequality:
                         return "<>";
-                    case (int)VBSTokenID.LessThanLessThan:
+                    case (int)VBSTokenID.LeftShift:
                         return "<<";
-                    case (int)VBSTokenID.GreaterThanGreaterThan:
+                    case (int)VBSTokenID.RightShift:
                         return ">>";
 
-                    case (int)VBSTokenID.AmpersandEquals:
+                    case (int)VBSTokenID.StringConcatinationAssignment:
                         return "&=";
-                    case (int)VBSTokenID.AsteriskEquals:
+                    case (int)VBSTokenID.MultiplicationAssignment:
                         return "*=";
-                    case (int)VBSTokenID.PlusEquals:
+                    case (int)VBSTokenID.AdditionAssignment:
                         return "+=";
-                    case (int)VBSTokenID.MinusEquals:
+                    case (int)VBSTokenID.SubtractionAssignment:
                         return "-=";
-                    case (int)VBSTokenID.SlashEquals:
+                    case (int)VBSTokenID.FloatingPointDivisionAssignment:
                         return "/=";
-                    case (int)VBSTokenID.BackslashEquals:
+                    case (int)VBSTokenID.IntegerDivisionAssignment:
                         return "\\=";
-                    case (int)VBSTokenID.CaretEquals:
+                    case (int)VBSTokenID.ExponentiationAssignment:
                         return "^=";
-                    case (int)VBSTokenID.LessThanLessThanEquals:
+                    case (int)VBSTokenID.LeftShiftAssignment:
                         return "<<=";
-                    case (int)VBSTokenID.GreaterThanGreaterThanEquals:
+                    case (int)VBSTokenID.RightShiftAssignment:
                         return ">>=";
 
                     default:
@@ -419,7 +419,7 @@ namespace LangAddOn.VBSAddOn
         public override IToken CreateDocumentEndToken(int startOffset, ILexicalState lexicalState) {
 
             // Return an instance of the language-specific DocumentEndToken class
-            return new VBSToken(startOffset, 0, LexicalParseFlags.None, null, new LexicalStateAndIDTokenLexicalParseData(lexicalState, (byte)VBSTokenID.DocumentEndMarker));
+            return new VBSToken(startOffset, 0, LexicalParseFlags.None, null, new LexicalStateAndIDTokenLexicalParseData(lexicalState, (byte)VBSTokenID.DocumentEnd));
 
         }
 
@@ -442,7 +442,7 @@ namespace LangAddOn.VBSAddOn
         public override IToken CreateInvalidToken(int startOffset, int length, ILexicalState lexicalState) {
 
             // Return an instance of the language-specific VBSToken class
-            return new VBSToken(startOffset, length, LexicalParseFlags.None, null, new LexicalStateAndIDTokenLexicalParseData(lexicalState, (byte)VBSTokenID.Unknown));
+            return new VBSToken(startOffset, length, LexicalParseFlags.None, null, new LexicalStateAndIDTokenLexicalParseData(lexicalState, (byte)VBSTokenID.Invalid));
 
         }
 
@@ -489,24 +489,24 @@ namespace LangAddOn.VBSAddOn
             switch (token.LexicalStateID) {
 
                 // Map default lexical state tokens to the appropriate highlighting key
-                case (int)VBSLexicalState.Default:
+                case (int)VBSLexicalStateID.Default:
                     switch (token.ID) {
 
-                        case (int)VBSTokenID.IntegerNumber:
-                        case (int)VBSTokenID.HexadecimalNumber:
-                        case (int)VBSTokenID.OctalNumber:
-                        case (int)VBSTokenID.FloatingPointNumber:
+                        case (int)VBSTokenID.DecimalIntegerLiteral:
+                        case (int)VBSTokenID.HexadecimalIntegerLiteral:
+                        case (int)VBSTokenID.OctalIntegerLiteral:
+                        case (int)VBSTokenID.FloatingPointLiteral:
                             return GetHighlightingStyleByKey("NumberStyle", ref token);
 
-                        case (int)VBSTokenID.Character:
-                        case (int)VBSTokenID.String:
-                        case (int)VBSTokenID.Date:
+                        case (int)VBSTokenID.CharacterLiteral:
+                        case (int)VBSTokenID.StringLiteral:
+                        case (int)VBSTokenID.DateLiteral:
                             return GetHighlightingStyleByKey("StringStyle", ref token);
 
-                        case (int)VBSTokenID.SingleQuoteComment:
+                        case (int)VBSTokenID.SingleLineComment:
                         case (int)VBSTokenID.RemComment:
                             return GetHighlightingStyleByKey("CommentStyle", ref token);
-                        case (int)VBSTokenID.TripleSingleQuote:
+                        case (int)VBSTokenID.DocumentationCommentDelimiter:
                             return GetHighlightingStyleByKey("CommentStyle", ref token);
 
                         // Identifiers have no fixed style; their colour depends on whether the
@@ -521,14 +521,14 @@ namespace LangAddOn.VBSAddOn
                         default:
                             // Any token ID that is not matched above but falls in the keyword
                             // range gets the keyword style.
-                            if (((int)VBSTokenID.FirstKeyword <= token.ID) && (token.ID <= (int)VBSTokenID.LastKeyword))
+                            if (((int)VBSTokenID.KeywordStart <= token.ID) && (token.ID <= (int)VBSTokenID.KeywordEnd))
                                 return GetHighlightingStyleByKey("KeywordStyle", ref token);
                             else 	
                                 return GetHighlightingStyleByKey("DefaultStyle", ref token);
                     }
 
                 // Handle tokens in the inactive lexical state
-                case (int)VBSLexicalState.Inactive:
+                case (int)VBSLexicalStateID.DocumentationComment:
                     switch (token.ID) {
                     case (int)VBSTokenID.DocumentationCommentTag:
                         return GetHighlightingStyleByKey("CommentStyle", ref token);
@@ -582,13 +582,13 @@ namespace LangAddOn.VBSAddOn
                     // preceding token to inspect.
                     if (tknStream != null && tknStream.Position > 0) {
                         IToken prevToken = tknStream.ReadReverse();
-                        if (prevToken != null && prevToken.ID == (int)VBSTokenID.Period) {
+                        if (prevToken != null && prevToken.ID == (int)VBSTokenID.Dot) {
                             // this is a case where we need to check for something like
                             //     myvariable.<caret> or myvariable.someclass.<caret> or 
                             //     myvariable(3).myfunction(2).<caret> or "asdas".field.<caret>
                             // there can be more than one level
 
-                            while (((prevToken.ID == (int)VBSTokenID.Identifier) || prevToken.ID == (int)VBSTokenID.Period)
+                            while (((prevToken.ID == (int)VBSTokenID.Identifier) || prevToken.ID == (int)VBSTokenID.Dot)
                                     && tknStream.Position > 0) {
                                 prevToken = tknStream.ReadReverse();
                                 if (prevToken.ID == (int)VBSTokenID.CloseParenthesis) {
@@ -665,10 +665,10 @@ namespace LangAddOn.VBSAddOn
 
                             // Don't popup if previous character is numeric
                             switch (previousTokenID) {
-                                case (int)VBSTokenID.IntegerNumber:
-                                case (int)VBSTokenID.HexadecimalNumber:
-                                case (int)VBSTokenID.OctalNumber:
-                                case (int)VBSTokenID.FloatingPointNumber:
+                                case (int)VBSTokenID.DecimalIntegerLiteral:
+                                case (int)VBSTokenID.HexadecimalIntegerLiteral:
+                                case (int)VBSTokenID.OctalIntegerLiteral:
+                                case (int)VBSTokenID.FloatingPointLiteral:
                                     break;
 
                                 default:
@@ -715,7 +715,7 @@ namespace LangAddOn.VBSAddOn
                             VBSToken tk = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset-1).Token as VBSToken;
                             bool show = true;
                             // No parameter info is shown while typing inside a trailing comment.
-                            if(tk != null && tk.ID == (int)VBSTokenID.SingleQuoteComment) show = false;
+                            if(tk != null && tk.ID == (int)VBSTokenID.SingleLineComment) show = false;
                             if(show) ShowIntelliPromptParameterInfo(syntaxEditor);
                         }
 
@@ -731,7 +731,7 @@ namespace LangAddOn.VBSAddOn
                         {
                             VBSToken tk = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset-1).Token as VBSToken;
                             bool show = true;
-                            if(tk != null && tk.ID == (int)VBSTokenID.SingleQuoteComment) show = false;
+                            if(tk != null && tk.ID == (int)VBSTokenID.SingleLineComment) show = false;
                             if(show) ShowIntelliPromptParameterInfo(syntaxEditor);
                         }
 
@@ -852,8 +852,8 @@ namespace LangAddOn.VBSAddOn
                             continue;
 
                         switch (tokens[index].Key) {
-                            case "LineTerminatorToken":
-                            case "OpenParenthesisPatternGroup":
+                            case "LineTerminator":
+                            case "OpenParenthesis":
                                 // Line ends and opening parentheses before the name are skipped
                                 // without ending the scan.
                                 break;
@@ -990,8 +990,8 @@ namespace LangAddOn.VBSAddOn
                 TextStream s = this.document.GetTextStream(syntaxEditor.Caret.Offset - 1);
                 // Assignment mode steps back from the caret over '=' and line terminators to the
                 // assigned-to token, then uses its last character with beforeOffset off.
-                while (s.Token.ID == (int)VBSTokenID.EqualsEquals ||
-                       s.Token.ID == (int)VBSTokenID.LineTerminator || s.Token.ID == (int)VBSTokenID.EqualsEquals) 
+                while (s.Token.ID == (int)VBSTokenID.Equality ||
+                       s.Token.ID == (int)VBSTokenID.LineTerminator || s.Token.ID == (int)VBSTokenID.Equality) 
                 {
                     s.ReadTokenReverse();
                 }
@@ -1653,7 +1653,7 @@ namespace LangAddOn.VBSAddOn
                     switch (tok.ID) 
                     {
                         case (int)VBSTokenID.CloseParenthesis:
-                        case (int)VBSTokenID.CloseBrace:
+                        case (int)VBSTokenID.CloseCurlyBrace:
                             // Closed groups are jumped over, so in "f(a, g(b), " the search skips
                             // g(b) and stops at f's parenthesis.
                             textStream.GoToPreviousMatchingToken(tok);

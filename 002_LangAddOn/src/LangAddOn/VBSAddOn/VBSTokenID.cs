@@ -617,9 +617,19 @@ namespace LangAddOn.VBSAddOn
         public const int OperatorOrPunctuatorEnd = 121;
 
 		/// <summary>
+		/// Represents a command of the host's server.
+		/// </summary>
+		public const int DIAdemServerCommand = 122;
+
+		/// <summary>
+		/// Represents a custom command of the host.
+		/// </summary>
+		public const int DIAdemCustomCommand = 123;
+
+		/// <summary>
 		/// Represents the maximum token ID.
 		/// </summary>
-		public const int MaxTokenID = 122;
+		public const int MaxTokenID = 124;
 
 
 		/// <summary>
