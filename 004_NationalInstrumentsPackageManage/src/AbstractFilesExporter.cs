@@ -6,9 +6,10 @@ using NationalInstruments.PackageManagement.Core;
 namespace NationalInstruments.PackageManagement.Deployment
 {
     /// <summary>
-    /// Exports the files of a deployment support folder: its files (the installer binaries) into
-    /// the bin folder, and the package manager's own packages into the pool, listed in the feed
-    /// "package-manager" of the feeds folder.
+    /// Exports the files of a deployment support folder, which mirrors the layout of an installer
+    /// (its launcher at the top, the installer binaries under bin): they are copied as they are into
+    /// the output folder. The package manager's own packages are copied into the pool and listed in
+    /// the feed "package-manager" of the feeds folder.
     /// </summary>
     public abstract class AbstractFilesExporter : IFileExportingStrategy
     {
@@ -33,13 +34,13 @@ namespace NationalInstruments.PackageManagement.Deployment
         }
 
         /// <summary>
-        /// Copies the files and folders of the deployment support folder into the bin folder.
+        /// Copies the files and folders of the deployment support folder into the output folder.
         /// </summary>
         public Task ExportCommonFiles(DeploymentExportInformation exportInfo, double weight)
         {
             return Task.Run(() =>
             {
-                CopyFolder(_deploymentDir, exportInfo.BinDir, exportInfo);
+                CopyFolder(_deploymentDir, exportInfo.OutputDir, exportInfo);
                 exportInfo.ReportOverallCumulativeProgress(weight, GetCommonFilesProgressString());
             });
         }

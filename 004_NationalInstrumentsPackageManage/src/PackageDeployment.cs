@@ -504,7 +504,7 @@ namespace NationalInstruments.PackageManagement.Deployment
                     var exportedProduct = await exportProductTask;
                     mediaSuiteDefinition.SuiteContents.Add(exportedProduct);
                 }
-                catch
+                catch when (exportProductTask.Exception != null)
                 {
                     // The first failing product stops the export, and the error names that
                     // product; products already exported are not rolled back.

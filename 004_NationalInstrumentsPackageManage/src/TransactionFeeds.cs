@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
 using System.Threading;
 using System.Threading.Tasks;
@@ -15,6 +16,7 @@ namespace NationalInstruments.PackageManagement.Deployment
     {
         private readonly DeploymentExportInformation _exportInfo;
         private readonly Dictionary<string, string> _registeredFeeds = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+        private readonly HashSet<string> _folderNames = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         private readonly SemaphoreSlim _mutex = new SemaphoreSlim(1);
 
         internal TransactionFeeds(DeploymentExportInformation exportInfo)
@@ -44,7 +46,7 @@ namespace NationalInstruments.PackageManagement.Deployment
         /// before during this export, and returns the copy's path relative to the pool folder.
         /// </summary>
         /// <param name="feedPath">The folder of the source feed.</param>
-        /// <param name="feedName">The name of the source feed; names the copy.</param>
+        /// <param name="feedName">The name of the source feed; names the copy (followed by a number when the name is taken).</param>
         public async Task<string> RegisterFeedIfNeeded(string feedPath, string feedName)
         {
             var sourceFolder = Path.GetFullPath(feedPath);
@@ -61,7 +63,12 @@ namespace NationalInstruments.PackageManagement.Deployment
                     throw new DirectoryNotFoundException(sourceFolder);
                 }
 
-                var relativePath = _exportInfo.GenerateUniqueFeedName(feedName);
+                var relativePath = feedName;
+                for (var i = 2; !_folderNames.Add(relativePath); i++)
+                {
+                    relativePath = string.Format(CultureInfo.InvariantCulture, "{0}-{1}", feedName, i);
+                }
+
                 await Task.Run(() => CopyFolder(sourceFolder, Path.Combine(_exportInfo.PoolDir, relativePath)), _exportInfo.CancellationToken).ConfigureAwait(false);
                 _registeredFeeds.Add(sourceFolder, relativePath);
                 return relativePath;
