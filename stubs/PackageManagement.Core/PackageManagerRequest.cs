@@ -1,6 +1,7 @@
 // Stand-in for the package-manager engine: a request, whose work runs when it is waited for.
 using System;
 using System.Collections.Generic;
+using System.Runtime.ExceptionServices;
 
 namespace NationalInstruments.PackageManagement.Core
 {
@@ -21,7 +22,7 @@ namespace NationalInstruments.PackageManagement.Core
             _work = work;
         }
 
-        /// <summary>Runs the request, if not run yet, and throws its failure, wrapped in <see cref="NIPkgException"/> when it is another exception.</summary>
+        /// <summary>Runs the request, if not run yet, and throws its failure: an <see cref="NIPkgException"/>, or the file system's exception.</summary>
         public void WaitUntilRequestCompletes()
         {
             lock (_lock)
@@ -33,19 +34,15 @@ namespace NationalInstruments.PackageManagement.Core
                     {
                         _work(this);
                     }
-                    catch (NIPkgException ex)
-                    {
-                        _error = ex;
-                    }
                     catch (Exception ex)
                     {
-                        _error = new NIPkgException(NIPkgResult.DeploymentFactory_CannotFindDependencyException, null, new[] { ex.Message }, new[] { ex });
+                        _error = ex;
                     }
                 }
             }
             if (_error != null)
             {
-                throw _error;
+                ExceptionDispatchInfo.Capture(_error).Throw();
             }
         }
 
