@@ -1,0 +1,17 @@
+namespace LangAddOn.VBSAddOn.Ast
+{
+	using ActiproSoftware.SyntaxEditor.Addons.DotNet.Ast;
+	using LangAddOn.Language;
+
+	/// <summary>
+	/// A class's Class_Terminate Sub.
+	/// </summary>
+	public class VBSDestructorDeclaration : VBSMethodeBaseType
+	{
+		public VBSDestructorDeclaration(Modifiers modifiers, QualifiedIdentifier name) : base(modifiers, name) {}
+
+		public override int ImageIndex {
+			get { return (int)IntelliHelper.eStyle.VBSClassConDeStructor; }
+		}
+	}
+}
