@@ -52,8 +52,7 @@ internal static class Program
             foreach (var package in packages)
             {
                 var id = File.Exists(package) ? null : FindInFeed(feedPackages, package);
-                var name = id?.PackageName ?? Path.GetFileNameWithoutExtension(package);
-                deployment.AddProduct(CreateProduct(kind, name, package, id, feedDir, feedPackages, packageManager));
+                deployment.AddProduct(CreateProduct(kind, package, id, feedDir, feedPackages, packageManager));
             }
 
             deployment.PackageExported += (sender, e) => Console.WriteLine("  exported " + e.Package + " -> " + e.FilePath);
@@ -70,22 +69,32 @@ internal static class Program
         }
     }
 
-    private static DeployableProduct CreateProduct(string kind, string name, string package, PackageId id, string feedDir, List<PackageMetadata> feedPackages, PackageManager packageManager)
+    private static DeployableProduct CreateProduct(string kind, string package, PackageId id, string feedDir, List<PackageMetadata> feedPackages, PackageManager packageManager)
+    {
+        var source = CreateSource(kind, package, id, feedDir, feedPackages, packageManager);
+        var name = source.GetMainPackage().PackageName;
+        var description = kind + " export of " + package;
+        return source is PartialSource partial
+            ? new PartialProduct(name, description, "1", partial)
+            : (DeployableProduct)new SelfContainedProduct(name, description, "1", source);
+    }
+
+    private static DeploymentSource CreateSource(string kind, string package, PackageId id, string feedDir, List<PackageMetadata> feedPackages, PackageManager packageManager)
     {
         switch (kind)
         {
             case "inline":
-                return new SelfContainedProduct(name, "Package file " + package, "1", new InlinePackageSource(package, packageManager));
+                return new InlinePackageSource(package, packageManager);
             case "inline-deps":
-                return new SelfContainedProduct(name, "Package file " + package + " and its dependencies", "1", new InlinePackageDependenciesSource(package, packageManager));
+                return new InlinePackageDependenciesSource(package, packageManager);
             case "deps":
-                return new SelfContainedProduct(name, name + " and its dependencies", "1", new FeedDependenciesSource(id, feedDir));
+                return new FeedDependenciesSource(id, feedDir);
             case "installed":
-                return new SelfContainedProduct(name, name + " and its installed dependencies", "1", new InstalledPackageDependenciesSource(id));
+                return new InstalledPackageDependenciesSource(id);
             case "partial":
-                return new PartialProduct(name, name + " from the feed " + feedDir, "1", new PartialSource(id, Path.GetFullPath(feedDir)));
+                return new PartialSource(id, Path.GetFullPath(feedDir));
             case "absolute":
-                return new SelfContainedProduct(name, name + " from a snapshot of " + feedDir, "1", new FeedSnapshotSource(id, feedDir, feedPackages));
+                return new FeedSnapshotSource(id, feedDir, feedPackages);
             default:
                 throw new ArgumentException("unknown kind " + kind + "\n" + Usage);
         }
@@ -171,7 +180,7 @@ internal static class Program
     }
 
     /// <summary>
-    /// A source whose package is added to a new feed that refers to a snapshot of the feed it comes from.
+    /// A source whose packages, all those of a feed, are added to a new feed that refers to a snapshot of that feed.
     /// </summary>
     private sealed class FeedSnapshotSource : AbsoluteFeedsSource
     {
@@ -181,7 +190,7 @@ internal static class Program
         {
             _mainPackage = mainPackage;
             PackageLocatorStrategies.Add(new PackageFromFeedStrategy(Path.GetFullPath(feedDir)));
-            ProvidedPackages.AddRange(feedPackages.Where(p => p.PackageName == mainPackage.PackageName && p.Version == mainPackage.Version));
+            ProvidedPackages.AddRange(feedPackages);
         }
 
         public override PackageId GetMainPackage() => _mainPackage;
