@@ -39,6 +39,10 @@ namespace LangAddOn.VBSAddOn
 		/// The end offset of the last token read; a node read so far ends there.
 		/// </summary>
 		private int lastEndOffset;
+		/// <summary>
+		/// True when the last token read ended a statement (a line end or colon).
+		/// </summary>
+		private bool atStatementStart = true;
 
 		/// <summary>
 		/// Initializes a new instance of the VBSSemanticParser class.
@@ -85,8 +89,10 @@ namespace LangAddOn.VBSAddOn
 		}
 
 		private void NextToken() {
-			if (this.TokenID != VBSTokenID.DocumentEnd)
+			if (this.TokenID != VBSTokenID.DocumentEnd) {
 				this.lastEndOffset = this.Token.EndOffset;
+				this.atStatementStart = this.IsLineTerminator || (this.TokenID == VBSTokenID.Colon);
+			}
 			this.lexicalParser.GetNextToken();
 		}
 
@@ -135,9 +141,10 @@ namespace LangAddOn.VBSAddOn
 
 		/// <summary>
 		/// Ends a statement: anything left before the line end or colon is a syntax error and is skipped.
+		/// A block that lacks its end stops at the start of the next statement, which needs no end.
 		/// </summary>
 		private void ExpectStatementEnd() {
-			if (this.IsStatementEnd)
+			if (this.IsStatementEnd || this.atStatementStart)
 				return;
 			this.ReportError(Resource.SyntaxError_General, this.Token.TextRange);
 			this.SkipToStatementEnd();
@@ -205,7 +212,8 @@ namespace LangAddOn.VBSAddOn
 		}
 
 		/// <summary>
-		/// True when the current token starts a declaration that may not stand inside a method.
+		/// True when the current token starts a declaration that may not stand inside a method (nor a Class
+		/// inside any block).
 		/// </summary>
 		private bool StartsMemberDeclaration() {
 			switch (this.TokenID) {
@@ -279,7 +287,7 @@ namespace LangAddOn.VBSAddOn
 					this.SkipToStatementEnd();
 					continue;
 				}
-				if ((this.currentMethod != null) && this.StartsMemberDeclaration()) {
+				if (((this.currentMethod != null) && this.StartsMemberDeclaration()) || ((block != null) && (this.TokenID == VBSTokenID.Class))) {
 					this.ReportMissingEnd(block);
 					return false;
 				}
@@ -1028,8 +1036,8 @@ namespace LangAddOn.VBSAddOn
 		}
 
 		private Expression ParseUnaryExpression() {
-			// A sign applies to its operand; the operand stands for the whole.
-			if ((this.TokenID == VBSTokenID.Subtraction) || (this.TokenID == VBSTokenID.Addition)) {
+			// A sign (or a Not after an operator) applies to its operand; the operand stands for the whole.
+			if ((this.TokenID == VBSTokenID.Subtraction) || (this.TokenID == VBSTokenID.Addition) || (this.TokenID == VBSTokenID.Not)) {
 				this.NextToken();
 				return this.ParseUnaryExpression();
 			}

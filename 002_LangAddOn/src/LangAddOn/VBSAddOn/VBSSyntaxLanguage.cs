@@ -160,6 +160,8 @@ namespace LangAddOn.VBSAddOn
                 "Set myObj = CreateObject (\"Outlook.Application\")\r\n" +
                 "myObj\r\n";
             this.ErrorDisplayEnabled = true;
+            // Outlining follows each semantic parse (see ResetAutomaticOutliningBehavior).
+            this.ResetAutomaticOutliningBehavior();
 
             // Register lexical states
             this.LexicalStates.Add(new DefaultLexicalState((int)VBSLexicalStateID.Default, "DefaultState"));
