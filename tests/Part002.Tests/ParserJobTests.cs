@@ -108,7 +108,7 @@ namespace Part002.Tests
             Assert.Equal(8, Indent(eSmartIndentMode.eSimple));
             Assert.Equal(0, Indent(eSmartIndentMode.eNone));
 
-            HostEditor closed = HostEditor.Open("Select Case a\r\n  Case 1\r\n    b\r\nEnd Select\r\nFor Each x In y : Next\r\nIf a Then b\r\n");
+            HostEditor closed = HostEditor.Open("Select Case a\r\n  Case 1\r\n    b\r\nEnd Select\r\nFor Each x In y : Next\r\nIf a Then b\r\nIf a Then: b\r\n");
             Assert.Equal(0, VBSFormatter.GetIndentationForOffset(closed.Document, closed.Document.Length));
             Assert.Equal(2, VBSFormatter.GetIndentationForOffset(closed.Document, closed.Document.Text.IndexOf("    b")));
         }

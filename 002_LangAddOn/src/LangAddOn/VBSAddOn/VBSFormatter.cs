@@ -32,12 +32,12 @@ namespace LangAddOn.VBSAddOn
 						continued = true;
 						break;
 					case VBSTokenID.Colon:
-						EndStatement(statement, openBlocks);
+						EndStatement(statement, openBlocks, false);
 						break;
 					default:
 						if ((token.ID == VBSTokenID.LineTerminator) || token.HasFlag(LexicalParseFlags.ContainsEndOfLine)) {
 							if (!continued)
-								EndStatement(statement, openBlocks);
+								EndStatement(statement, openBlocks, true);
 							continued = false;
 						}
 						else
@@ -45,14 +45,15 @@ namespace LangAddOn.VBSAddOn
 						break;
 				}
 			}
-			EndStatement(statement, openBlocks);
+			EndStatement(statement, openBlocks, true);
 			return openBlocks.Count;
 		}
 
 		/// <summary>
 		/// Opens or closes the block that a statement (its token ids) starts or ends, then clears it.
 		/// </summary>
-		private static void EndStatement(ArrayList statement, ArrayList openBlocks) {
+		/// <param name="atLineEnd">False when a colon ends the statement.</param>
+		private static void EndStatement(ArrayList statement, ArrayList openBlocks, bool atLineEnd) {
 			int index = 0;
 			while ((index < statement.Count) && (((int)statement[index] == VBSTokenID.Public) || ((int)statement[index] == VBSTokenID.Private) || ((int)statement[index] == VBSTokenID.Default)))
 				index++;
@@ -73,7 +74,7 @@ namespace LangAddOn.VBSAddOn
 						break;
 					case VBSTokenID.If:
 						// Only a block If ends its line with Then.
-						if ((int)statement[statement.Count - 1] == VBSTokenID.Then)
+						if (atLineEnd && ((int)statement[statement.Count - 1] == VBSTokenID.Then))
 							openBlocks.Add(first);
 						break;
 					case VBSTokenID.Case:
