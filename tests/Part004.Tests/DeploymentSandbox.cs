@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Runtime.CompilerServices;
 using System.Runtime.Serialization.Json;
 using Microsoft.Win32;
 using NationalInstruments.PackageManagement.Core;
@@ -16,7 +17,7 @@ namespace Part004.Tests
     /// <summary>
     /// A temporary folder with a package-manager root (engine), a user feed (feed) and an output
     /// folder (out). The registry value naming the installer binaries points at a support folder
-    /// holding Install.exe and bin/Install.exe (Mono's machine registry is moved into the temp folder).
+    /// holding Install.exe and bin/Install.exe (Mono's machine registry is moved into a temp folder).
     /// </summary>
     internal sealed class DeploymentSandbox : IDisposable
     {
@@ -25,14 +26,11 @@ namespace Part004.Tests
 
         static DeploymentSandbox()
         {
-            var shared = Path.Combine(Path.GetTempPath(), "part004-tests-" + Guid.NewGuid().ToString("N"));
-            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(shared, "registry"));
-            SupportDir = Path.Combine(shared, "support");
+            SupportDir = Path.Combine(MonoRegistry.SharedDir, "support");
             Directory.CreateDirectory(Path.Combine(SupportDir, "bin"));
             File.WriteAllText(Path.Combine(SupportDir, "Install.exe"), "launcher");
             File.WriteAllText(Path.Combine(SupportDir, "bin", "Install.exe"), "installer");
             Registry.SetValue(SupportKey, "DeploymentSupport", SupportDir);
-            AppDomain.CurrentDomain.ProcessExit += (sender, e) => Directory.Delete(shared, true);
         }
 
         public DeploymentSandbox()
@@ -94,5 +92,30 @@ namespace Part004.Tests
             {
             }
         }
+    }
+
+    internal static class MonoRegistry
+    {
+        /// <summary>The folder shared by the tests of a run: the support folder and Mono's machine registry.</summary>
+        internal static string SharedDir => Path.Combine(Path.GetTempPath(), "part004-tests");
+
+        /// <summary>
+        /// Mono reads MONO_REGISTRY_PATH once, at the first registry access of the process, so it is
+        /// set when this assembly loads, before any test (or the store client) reads the registry.
+        /// </summary>
+        [ModuleInitializer]
+        internal static void MoveMachineRegistry()
+        {
+            Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", Path.Combine(SharedDir, "registry"));
+        }
+    }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    /// <summary>Marks a method the compiler calls when the module loads (not in .NET Framework 4.8).</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
     }
 }
