@@ -117,6 +117,7 @@ namespace ActiproSoftware.SyntaxEditor
             ArrayList matches = new ArrayList();
             foreach (IntelliPromptMemberListItem item in items)
                 if (item.Text.StartsWith(word, StringComparison.OrdinalIgnoreCase)) matches.Add(item);
+            matches.Sort(new ItemComparer());
             if (matches.Count == 1)
             {
                 Insert((IntelliPromptMemberListItem)matches[0], new TextRange(offset, offset + length));
@@ -210,7 +211,7 @@ namespace ActiproSoftware.SyntaxEditor
             if (ValidTextRange.IsDeleted || ValidTextRange.EndOffset < offset)
                 ValidTextRange = new TextRange(offset, editor.Document.Length);
             Visible = true;
-            ParameterIndex = CountArguments(editor.Caret.Offset);
+            ParameterIndex = Math.Max(0, CountArguments(editor.Caret.Offset));
             if (Bounds.IsEmpty) MeasureAndResize(editor.GetCharacterLocation(offset));
             editor.UpdatePopups();
         }
@@ -221,28 +222,23 @@ namespace ActiproSoftware.SyntaxEditor
             editor.UpdatePopups();
         }
 
-        /// <summary>Sets the argument index from the commas before the caret; a change tells the language.</summary>
+        /// <summary>
+        /// Sets the argument index from the commas between the start of <see cref="ValidTextRange"/> and the caret;
+        /// a change while shown tells the language. Once the caret leaves the argument list the info is hidden.
+        /// </summary>
         public void UpdateParameterIndex()
         {
-            if (!Visible) return;
             int caret = editor.Caret.Offset;
-            if (caret < ValidTextRange.StartOffset)
-            {
-                Hide();
-                return;
-            }
-            int index = CountArguments(caret);
+            int index = caret < ValidTextRange.StartOffset ? -1 : CountArguments(caret);
             if (index < 0)
             {
-                Hide();
+                if (Visible) Hide();
                 return;
             }
-            if (index != ParameterIndex)
-            {
-                ParameterIndex = index;
-                if (editor.Document.Language != null)
-                    editor.Document.Language.OnSyntaxEditorIntelliPromptParameterInfoParameterIndexChanged(editor, EventArgs.Empty);
-            }
+            bool changed = index != ParameterIndex;
+            ParameterIndex = index;
+            if (changed && Visible && editor.Document.Language != null)
+                editor.Document.Language.OnSyntaxEditorIntelliPromptParameterInfoParameterIndexChanged(editor, EventArgs.Empty);
             editor.UpdatePopups();
         }
 

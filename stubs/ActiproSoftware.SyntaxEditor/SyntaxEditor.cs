@@ -115,7 +115,7 @@ namespace ActiproSoftware.SyntaxEditor
 
         public Rectangle GetCharacterBounds(int offset)
         {
-            return new Rectangle(editor.GetCharacterLocation(offset), new Size(editor.CharWidth, editor.LineHeight));
+            return new Rectangle(editor.GetCharacterLocation(offset), new Size((int)editor.CharWidth, editor.LineHeight));
         }
 
         /// <summary>Puts the comment delimiter before each line of the selection.</summary>
@@ -193,12 +193,15 @@ namespace ActiproSoftware.SyntaxEditor
         public IntelliPrompt IntelliPrompt { get; private set; }
 
         internal int LineHeight { get { return Math.Max(1, Font.Height); } }
-        internal int CharWidth { get { return Math.Max(1, TextRenderer.MeasureText("M", Font).Width - 4); } }
+        internal float CharWidth
+        {
+            get { return Math.Max(1f, TextRenderer.MeasureText(new string('x', 40), Font, Size.Empty, TextFormatFlags.NoPadding).Width / 40f); }
+        }
 
         internal Point GetCharacterLocation(int offset)
         {
             DocumentPosition position = Document.OffsetToPosition(offset);
-            return new Point(2 + position.Character * CharWidth, (position.Line - SelectedView.FirstVisibleLineIndex) * LineHeight);
+            return new Point(2 + (int)(position.Character * CharWidth), (position.Line - SelectedView.FirstVisibleLineIndex) * LineHeight);
         }
 
         /// <summary>Types the characters one by one at the caret, as the keyboard does.</summary>
@@ -288,7 +291,7 @@ namespace ActiproSoftware.SyntaxEditor
             {
                 infoLabel.Text = IntelliPrompt.MarkupToText(info);
                 Point p = GetCharacterLocation(offset);
-                infoLabel.Location = list.Visible ? new Point(memberListBox.Right + 2, memberListBox.Top) : new Point(p.X, Math.Max(0, p.Y - infoLabel.Height));
+                infoLabel.Location = list.Visible ? new Point(memberListBox.Right + 2, memberListBox.Top) : new Point(p.X, p.Y + LineHeight);
             }
         }
 
@@ -372,7 +375,7 @@ namespace ActiproSoftware.SyntaxEditor
         private int HitTest(Point point)
         {
             int line = SelectedView.FirstVisibleLineIndex + Math.Max(0, point.Y) / LineHeight;
-            int character = Math.Max(0, (point.X - 2 + CharWidth / 2) / CharWidth);
+            int character = Math.Max(0, (int)((point.X - 2 + CharWidth / 2) / CharWidth));
             return Document.PositionToOffset(new DocumentPosition(line, character));
         }
 
