@@ -15,7 +15,7 @@ internal static class Program
     private const string Usage =
         "usage: Part004Example export <outputDir> <feedDir> <kind> <package>...\n" +
         "         kind: inline | inline-deps (package files), deps | installed | partial | absolute (name[=version])\n" +
-        "       Part004Example products <installer file (the launcher at the top of an installer folder)>";
+        "       Part004Example products <installer file (the launcher at the top of an installer folder)> [<store locator URI> <key>]";
 
     private static int Main(string[] args)
     {
@@ -27,9 +27,11 @@ internal static class Program
                 return 0;
             }
 
-            if (args.Length == 2 && args[0] == "products")
+            if ((args.Length == 2 || args.Length == 4) && args[0] == "products")
             {
-                ListProducts(args[1]).GetAwaiter().GetResult();
+                // An online installer is looked up in the store named by the locator URI and key.
+                var options = new PackageDeploymentOptions(storeApiConfiguration: args.Length == 4 ? new StoreApiConfiguration(new Uri(args[2]), args[3], false, "Part004Example") : null);
+                ListProducts(args[1], options).GetAwaiter().GetResult();
                 return 0;
             }
 
@@ -100,9 +102,9 @@ internal static class Program
         }
     }
 
-    private static async Task ListProducts(string installerPath)
+    private static async Task ListProducts(string installerPath, PackageDeploymentOptions options)
     {
-        using (var deployment = new PackageDeployment())
+        using (var deployment = new PackageDeployment(options: options))
         {
             foreach (var product in await deployment.GetDeployableProductsFromInstaller(installerPath, CancellationToken.None))
             {
