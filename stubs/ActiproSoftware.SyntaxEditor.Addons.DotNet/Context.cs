@@ -6,7 +6,6 @@ namespace ActiproSoftware.SyntaxEditor.Addons.DotNet.Context
     public enum DotNetContextItemType
     {
         Unknown = 0,
-        Member = 1,
         Number = 3,
         String = 12,
     }

@@ -17,7 +17,6 @@ namespace ActiproSoftware.SyntaxEditor
         public int StartOffset { get { return TextRange.StartOffset; } }
         public int EndOffset { get { return TextRange.EndOffset; } }
         public string CollapsedText { get; set; }
-        public bool Expanded { get; set; } = true;
         public override string ToString() { return TextRange + " " + CollapsedText; }
     }
 
