@@ -138,7 +138,7 @@ namespace Part002.Tests
 
             Assert.True(utils.MarkGlobalFunctionWithSpecialComment("Unused"));
             Assert.StartsWith(LanguageUtils.SPEZIAL_COMMENT + "\tSub Unused()", editor.Document.Lines[3].Text);
-            utils.DeleteLinesWithSpecialComment();
+            Assert.True(utils.DeleteLinesWithSpecialComment());
             Assert.DoesNotContain("Unused", editor.Document.Text);
 
             Assert.True(utils.DeleteGlobalFunction("Fetch"));

@@ -343,6 +343,7 @@ namespace LangAddOn.Language
         }
         document.UndoRedo.EndGroup();
         document.Modified = true;
+        bAnswer = true;
       }
       return bAnswer;
     }
