@@ -149,6 +149,8 @@ namespace ActiproSoftware.SyntaxEditor
         private readonly ToolTip toolTip = new ToolTip();
         private readonly ListBox memberListBox = new ListBox();
         private readonly Label infoLabel = new Label();
+        private readonly Timer hoverTimer = new Timer { Interval = SystemInformation.MouseHoverTime };
+        private Point hoverPoint;
 
         public SyntaxEditor()
         {
@@ -159,6 +161,7 @@ namespace ActiproSoftware.SyntaxEditor
             Caret = new Caret(this);
             IntelliPrompt = new IntelliPrompt(this);
             Document = new Document();
+            hoverTimer.Tick += delegate { OnMouseHover(EventArgs.Empty); };
             memberListBox.Visible = false;
             memberListBox.Width = 250;
             memberListBox.Height = 120;
@@ -361,14 +364,16 @@ namespace ActiproSoftware.SyntaxEditor
         protected override void OnMouseHover(EventArgs e)
         {
             base.OnMouseHover(e);
-            string text = RaiseViewMouseHover(HitTest(PointToClient(MousePosition)));
-            if (!string.IsNullOrEmpty(text)) toolTip.Show(IntelliPrompt.MarkupToText(text), this, PointToClient(MousePosition), 5000);
-            ResetMouseEventArgs();
+            hoverTimer.Stop();
+            hoverPoint = PointToClient(MousePosition);
+            string text = RaiseViewMouseHover(HitTest(hoverPoint));
+            if (!string.IsNullOrEmpty(text)) toolTip.Show(IntelliPrompt.MarkupToText(text), this, hoverPoint, 5000);
         }
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
             base.OnMouseMove(e);
+            if (e.Location != hoverPoint) { hoverTimer.Stop(); hoverTimer.Start(); }   // the pointer's next rest is hovered too
             if (IntelliPrompt.QuickInfo.Visible && IntelliPrompt.QuickInfo.HideOnMouseMove) IntelliPrompt.QuickInfo.Hide();
         }
 
