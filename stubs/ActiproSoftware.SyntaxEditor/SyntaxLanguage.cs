@@ -86,20 +86,8 @@ namespace ActiproSoftware.SyntaxEditor
         protected internal virtual object PerformSemanticParse(MergableLexicalParserManager manager) { return null; }
     }
 
-    /// <summary>Counts of a text (lines, characters, words); languages may add their own.</summary>
+    /// <summary>Statistics of a text; languages return their own.</summary>
     public class TextStatistics
     {
-        public int Lines { get; protected set; }
-        public int Characters { get; protected set; }
-        public int Words { get; protected set; }
-
-        /// <summary>Counts the lines, characters and words of <paramref name="text"/>.</summary>
-        public virtual void Calculate(string text)
-        {
-            text = text ?? string.Empty;
-            Characters = text.Length;
-            Lines = text.Split('\n').Length;
-            Words = text.Split(new[] { ' ', '\t', '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Length;
-        }
     }
 }
