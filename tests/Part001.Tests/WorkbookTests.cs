@@ -189,6 +189,27 @@ namespace Part001.Tests
         }
 
         [Fact]
+        public void ColoursWithoutRgbReadAsTheUnsetOnes()
+        {
+            string file = Path.Combine(dir, "c.xlsx");
+            using (var package = new ExcelPackage())
+            {
+                // An indexed colour, like a theme colour, has no RGB value.
+                var cell = package.Workbook.Worksheets.Add("S").Cells[1, 1];
+                cell.Style.Font.Color.Indexed = 10;
+                cell.Style.Fill.PatternType = OfficeOpenXml.Style.ExcelFillStyle.Solid;
+                cell.Style.Fill.BackgroundColor.Indexed = 12;
+                package.SaveAs(new FileInfo(file));
+            }
+            using (var book = new Workbook(file))
+            {
+                Cell cell = At(First(book), 1, 1);
+                Assert.Equal(0x000000, cell.GetFont().GetColor());
+                Assert.Equal(0xFFFFFF, cell.GetInterior().GetColor());
+            }
+        }
+
+        [Fact]
         public void FindFollowsComparisonOrderAndCase()
         {
             using (var book = new Workbook())

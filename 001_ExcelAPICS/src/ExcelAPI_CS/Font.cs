@@ -36,7 +36,7 @@ namespace ExcelAPI_CS {
 
       // An unset RGB colour is reported as black; the stored value is read as HTML hex after a '#'
       // prefix.
-      if (font.Color.Rgb != null)
+      if (!string.IsNullOrEmpty(font.Color.Rgb))
         color = ColorTranslator.FromHtml("#" + font.Color.Rgb);
       else
         color = Color.Black;
