@@ -21,7 +21,7 @@ namespace ExcelAPI_CS {
       Color color;
 
       // An unset background colour is reported as white.
-      if (interior.BackgroundColor.Rgb != null)
+      if (!string.IsNullOrEmpty(interior.BackgroundColor.Rgb))
         color = ColorTranslator.FromHtml("#" + interior.BackgroundColor.Rgb);
       else
         color = Color.White;
