@@ -8,7 +8,7 @@ namespace GemBox.Presentation
 {
     public enum PlaceholderType { Title, SubTitle, Picture }
 
-    public enum PictureContentType { Jpeg }
+    public enum PictureContentType { Jpeg, Png }
 
     public enum BuiltInDocumentProperty { LastSaveTime }
 

@@ -92,7 +92,9 @@ namespace PowerPointExport
                 Picture picture = null;
                 using (FileStream fs = File.OpenRead(oPNGBucket[i]))
                 {
-                    picture = picDrawing.Placeholder.SetPicture(PictureContentType.Jpeg, fs);
+                    picture = picDrawing.Placeholder.SetPicture(
+                        string.Equals(Path.GetExtension(oPNGBucket[i]), ".png", StringComparison.OrdinalIgnoreCase)
+                            ? PictureContentType.Png : PictureContentType.Jpeg, fs);
                 }
 
                 double dDrawingFrameRatio = (Double)picDrawing.Placeholder.Drawing.Layout.Height / (Double)picDrawing.Placeholder.Drawing.Layout.Width;
