@@ -145,6 +145,12 @@ namespace Part002.Tests
             Assert.StartsWith("\r\nCall Fetch(1)", editor.Document.Text);
             Assert.True(LanguageUtils.GotoLine(editor, 2, false));
             Assert.Equal(editor.Document.Text.IndexOf("x = "), editor.Caret.Offset);
+
+            // Under the simple language the document has no parser: the calls change nothing.
+            HostEditor simple = HostEditor.Open(new LanguageSimple("Simple"), text);
+            utils = new LanguageUtils(simple, simple.Document.Language as VBSSyntaxLanguage);
+            Assert.False(utils.DeleteGlobalFunction("Unused"));
+            Assert.Equal(text, simple.Document.Text);
         }
     }
 }

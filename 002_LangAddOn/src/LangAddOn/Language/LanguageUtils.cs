@@ -372,6 +372,10 @@ namespace LangAddOn.Language
         // Parses the document again so that the offsets of the methods found match the current
         // text.
         VBSCompilationUnit compilationUnit = this.WaitForParser(document);
+        if (compilationUnit == null)
+        {
+          return bAnswer;
+        }
         AstNodeList arrNodeList = new AstNodeList(null);
         foreach (string sgFunctionName in arrFuncNames)
         {
