@@ -121,7 +121,7 @@ namespace LangAddOn.Language
                                 if (!File.Exists(sgFile))
                                 {
                                     // try sgFile relativ to exe                                    
-                                    sgFile = Path.GetFullPath(Path.GetDirectoryName(Application.ExecutablePath)) + oTokenDefTree.LibrarySource;
+                                    sgFile = Path.GetFullPath(Path.GetDirectoryName(Application.ExecutablePath)) + Path.DirectorySeparatorChar + oTokenDefTree.LibrarySource;
                                     if (!File.Exists(sgFile))
                                     {
                                         // try sgFile in Shared
@@ -1057,10 +1057,10 @@ namespace LangAddOn.Language
 							}
 							bFirstRun = false;
 							// FHASDEFAULT counts as optional and FOPT counts as default, and both
-							// set bIsDefault. The comparison is equality, so a parameter with
-							// combined flags such as FIN|FOPT matches neither.
-							bool bIsOptional = pTypeInfo.Paramflag == PARAMFLAG.PARAMFLAG_FHASDEFAULT;
-							bool bIsDefault = ((pTypeInfo.Paramflag == PARAMFLAG.PARAMFLAG_FOPT) || bIsOptional);
+							// set bIsDefault. Each flag is tested on its own, so a parameter with
+							// combined flags such as FIN|FOPT still matches.
+							bool bIsOptional = (pTypeInfo.Paramflag & PARAMFLAG.PARAMFLAG_FHASDEFAULT) != 0;
+							bool bIsDefault = (((pTypeInfo.Paramflag & PARAMFLAG.PARAMFLAG_FOPT) != 0) || bIsOptional);
 							ITypeInfo pChildInfo = null;
 							TYPEKIND itemType = TYPEKIND.TKIND_MAX;
 							int varType = (int)pTypeInfo.ReturnType.VarType;
@@ -1323,7 +1323,7 @@ namespace LangAddOn.Language
 		}
 
 		/// <summary>
-		/// VT_I4 is labelled "Bool", the same as VT_BOOL.
+		/// VT_I4 is labelled "Int", the same as the other signed integer types.
 		/// </summary>
 		private static string GetTypeName(int nVarTyp)
 		{
@@ -1342,7 +1342,6 @@ namespace LangAddOn.Language
 				case VarEnum.VT_BLOB_OBJECT:
 					sgRetVal = "Blob Object";
 					break;
-				case VarEnum.VT_I4:
 				case VarEnum.VT_BOOL:
 					sgRetVal = "Bool";
 					break;
@@ -1367,6 +1366,7 @@ namespace LangAddOn.Language
 					sgRetVal = "HResult";
 					break;
 				case VarEnum.VT_I2:
+				case VarEnum.VT_I4:
 				case VarEnum.VT_I1:
 				case VarEnum.VT_I8:
 				case VarEnum.VT_INT:
