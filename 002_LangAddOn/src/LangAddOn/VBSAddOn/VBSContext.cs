@@ -375,13 +375,14 @@ namespace LangAddOn.VBSAddOn
 						flag = true;
 						break;
 					case TokenIdentifier:
-						// An identifier without a dot to its right is the start of the chain. It
-						// is added, and the scan then stops.
+						// An identifier without a dot to its right is not part of the chain. It
+						// is not added, and the scan then stops.
 						if (!startsWithDot)
 						{
 							flag = true;
+							break;
 						}
-						else if (contextType == VBSContextType.None)
+						if (contextType == VBSContextType.None)
 						{
 							contextType = VBSContextType.ObjectAccess;
 						}
@@ -1262,8 +1263,7 @@ namespace LangAddOn.VBSAddOn
 													else
 													{
 														resultContextNode = IterationNode;
-														VBSContext.ResolveFunctionArgumentTypeStart(ref counter, document, paramDeclr, i, out rootTokenDefinition, CP);
-														return true;
+														return VBSContext.ResolveFunctionArgumentTypeStart(ref counter, document, paramDeclr, i, out rootTokenDefinition, CP) && rootTokenDefinition != null;
 													}
 												}
 											}
@@ -1386,10 +1386,9 @@ namespace LangAddOn.VBSAddOn
 									continue;
 								}
 							}
-							// The &= keeps the result false after a failed caller. The loop then
-							// continues to later callers, and one of them may fill
-							// rootTokenDefinition.
-							resolvedParameter &= VBSContext.ResolveFunctionArgumentType(ref counter, document, calledNode, classOrCodeBlock, nParameterIndex, bClassFunc, out rootTokenDefinition, CP);
+							// After a failed caller the loop continues to later callers, and one
+							// of them may fill rootTokenDefinition.
+							resolvedParameter = VBSContext.ResolveFunctionArgumentType(ref counter, document, calledNode, classOrCodeBlock, nParameterIndex, bClassFunc, out rootTokenDefinition, CP);
 							if( resolvedParameter ) 
 							{
 								break;
@@ -1549,7 +1548,7 @@ namespace LangAddOn.VBSAddOn
 				{
 					TokenDefinition additionalTokenDef = null;
 					SimpleName currentExpression = VBSContext.FindFirstNode(ref counter, memberAccess, out additionalTokenDef);
-					foundElement = VBSContext.ResolveSimpleNameType(ref counter, document, currentExpression, out rootTokenDefinition, CP);
+					foundElement = currentExpression != null && VBSContext.ResolveSimpleNameType(ref counter, document, currentExpression, out rootTokenDefinition, CP);
 					if( foundElement && rootTokenDefinition != null )
 					{
 						// The root was written as a call, so the argument count is recorded for
