@@ -33,7 +33,7 @@ namespace Lang_AddOn_VBS
 
         //Method to load the library from the registry
         [DllImport("oleaut32.dll", CharSet = CharSet.Unicode)]
-        private static extern void LoadRegTypeLib(String refGuid, UInt16 verMajor, UInt16 verMinor, Int16 lcid, out ITypeLib typeLib);
+        private static extern void LoadRegTypeLib(ref Guid refGuid, UInt16 verMajor, UInt16 verMinor, Int32 lcid, out ITypeLib typeLib);
 
         #region Constructor and Initialize
 
@@ -178,7 +178,8 @@ namespace Lang_AddOn_VBS
             try
             {
                 //Call external function
-                LoadRegTypeLib(refGuid, verMajor, verMinor, lcid, out typeLib);
+                Guid libGuid = new Guid(refGuid);
+                LoadRegTypeLib(ref libGuid, verMajor, verMinor, lcid, out typeLib);
 
                 if (typeLib != null)
                 {
@@ -744,7 +745,8 @@ namespace Lang_AddOn_VBS
                 //Get all the functions
                 for (int funcIndex = 0; funcIndex < funcs; funcIndex++)
                 {
-                    GetFuncDesc(funcIndex, typeInfoResolved, out FUNCDESC funcDesc);
+                    typeInfoResolved.GetFuncDesc(funcIndex, out IntPtr funcDescPtr);
+                    FUNCDESC funcDesc = (FUNCDESC)Marshal.PtrToStructure(funcDescPtr, typeof(FUNCDESC));
 
                     // GetNames returns the member name first and then one name per parameter, so
                     // cParams + 1 slots hold every name.
@@ -780,10 +782,10 @@ namespace Lang_AddOn_VBS
                                 memberInfo.Parameters = new Dictionary<string, ParamInfo>();
                                 for (int parameterIndex = 0; parameterIndex < memberInfo.ParamCount; parameterIndex++)
                                 {
-                                    string pName = string.Empty;
+                                    string pName = "Param" + (parameterIndex + 1);
                                     // When GetNames returned fewer names than there are
                                     // parameters, the unused slots stay null.
-                                    if ((parameterIndex + 1) <= numNames)
+                                    if ((parameterIndex + 1) < pcNames)
                                     {
                                         pName = Names[parameterIndex + 1];
                                     }
@@ -825,12 +827,14 @@ namespace Lang_AddOn_VBS
                             }
                         }
                     }
+                    typeInfoResolved.ReleaseFuncDesc(funcDescPtr);
                 }
 
                 short vars = typeAttr.cVars;
                 for (int j = 0; j < vars; j++)
                 {
-                    GetVarDesc(j, typeInfoResolved, out VARDESC varDesc);
+                    typeInfoResolved.GetVarDesc(j, out IntPtr varDescPtr);
+                    VARDESC varDesc = (VARDESC)Marshal.PtrToStructure(varDescPtr, typeof(VARDESC));
 
                     int numNames = vars + 1;
                     string[] Names = new string[numNames];
@@ -866,6 +870,7 @@ namespace Lang_AddOn_VBS
                             members.Add(key: Names[0], memberInfo);
                         }
                     }
+                    typeInfoResolved.ReleaseVarDesc(varDescPtr);
                 }
 
                 //If we don't have any inherited members we then check in the parent
