@@ -230,7 +230,6 @@ namespace NationalInstruments.PackageManagement.Deployment
             public int GetHashCode(PackageMetadata obj)
             {
                 return StringComparer.Ordinal.GetHashCode(obj.PackageName) ^
-                    StringComparer.Ordinal.GetHashCode(obj.Version) ^
                     StringComparer.Ordinal.GetHashCode(obj.Architecture);
             }
         }
