@@ -75,10 +75,12 @@ namespace NationalInstruments.PackageManagement.Deployment
                 if (getPackageTask.Exception != null)
                 {
                     // This throws the task's AggregateException rather than the single exception
-                    // that await surfaced. If the task has no Exception, the error is swallowed
-                    // and an empty dictionary is returned.
+                    // that await surfaced. If the task has no Exception, the original exception
+                    // (such as a cancellation) is rethrown below.
                     throw getPackageTask.Exception;
                 }
+
+                throw;
             }
 
             return exportedPackages;

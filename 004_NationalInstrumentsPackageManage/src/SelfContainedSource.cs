@@ -69,11 +69,13 @@ namespace NationalInstruments.PackageManagement.Deployment
             catch
             {
                 // Exception is null when the task was cancelled rather than faulted, and in that
-                // case the cancellation is swallowed and the method returns normally.
+                // case the cancellation is rethrown below.
                 if (downloadDependenciesTask.Exception != null)
                 {
                     throw downloadDependenciesTask.Exception;
                 }
+
+                throw;
             }
         }
 
@@ -172,6 +174,8 @@ namespace NationalInstruments.PackageManagement.Deployment
                 {
                     throw getDependenciesFeedsTask.Exception;
                 }
+
+                throw;
             }
             // The result is in dictionary order, not in the order of the packages passed in.
             return feeds.Values.ToList();
