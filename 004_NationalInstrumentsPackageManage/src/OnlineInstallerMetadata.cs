@@ -126,8 +126,12 @@ namespace NationalInstruments.PackageManagement.Deployment
                 else
                 {
                     // CreateForNonSuite returns null when the installer has no updates, and that
-                    // null is added to the list as is.
-                    deployableProducts.Add(DynamicProductCreator.CreateForNonSuite(storeItem, StoreInstallerGuid)!);
+                    // item is skipped.
+                    var product = DynamicProductCreator.CreateForNonSuite(storeItem, StoreInstallerGuid);
+                    if (product != null)
+                    {
+                        deployableProducts.Add(product);
+                    }
                 }
             }
 
@@ -219,9 +223,9 @@ namespace NationalInstruments.PackageManagement.Deployment
                 // UpdateVersion makes the sort throw.
                 sortedUpdates.Sort((x, y) => new Version(x.UpdateVersion).CompareTo(new Version(y.UpdateVersion)));
 
-                // Last throws on an empty list, so an empty, non-null Updates list is not handled
-                // like null.
-                return sortedUpdates.Last();
+                // LastOrDefault returns null on an empty list, so an empty, non-null Updates list
+                // is handled like null.
+                return sortedUpdates.LastOrDefault();
             }
         }
     }

@@ -3,10 +3,12 @@ using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading;
 using System.Threading.Tasks;
 using NationalInstruments.PackageManagement.Core;
 using NationalInstruments.PackageManagement.Deployment;
+using StoreService;
 using Xunit;
 
 namespace Part004.Tests
@@ -154,6 +156,16 @@ namespace Part004.Tests
                 var toolkit = Assert.IsType<DynamicProduct>(Assert.Single(await Read(e, Exe(e, "toolkit.exe", ("NIPKG_ONLINE_INSTALL", OnlineXml("1.0", ToolkitGuid))), options)));
                 Assert.Equal(("Signal Toolkit", "24.1.0", "signal-toolkit", "24.1.0.49152-0+f0"), Describe(toolkit));
                 Assert.Equal(Path.Combine(e.Root, "feeds", "signal-toolkit", "2024"), Path.GetFullPath(Assert.Single(toolkit.Source.FeedPaths)));
+
+                // An installer without updates gives no product.
+                var data = Path.Combine(e.Root, "store-data.json");
+                File.WriteAllText(data, Regex.Replace(File.ReadAllText(data), @"(0d9e4b52[\s\S]*?""updates"": \[)[\s\S]*?(\],\s*""suiteContents"")", "$1$2"));
+                using (var bare = new StoreServer(data))
+                {
+                    bare.Start();
+                    var bareOptions = Options(e, new StoreApiConfiguration(bare.LocatorUri, bare.ApiKey, false, "Part004.Tests"));
+                    Assert.Empty(await Read(e, Exe(e, "old.exe", ("NIPKG_ONLINE_INSTALL", OnlineXml("1.0", "0d9e4b52-7c3f-4a61-8e2d-1f6b9c0a4d22"))), bareOptions));
+                }
 
                 var output = Path.Combine(e.Root, "export");
                 using (var deployment = new PackageDeployment("Online", "Read back", null, e.Manager, options))
