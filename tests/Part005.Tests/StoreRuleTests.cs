@@ -86,6 +86,24 @@ namespace Part005.Tests
         }
 
         [Fact]
+        public void ModelDates_ReadBackWhatWasSet_InACultureWithAnotherCalendar()
+        {
+            var culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
+            try
+            {
+                var time = new DateTime(2024, 5, 2, 10, 0, 0, DateTimeKind.Utc);
+                Assert.Equal(time, new StoreItem { LastUpdated = time }.LastUpdated.ToUniversalTime());
+                Assert.Equal(time, new StoreItemDownload { LastUpdated = time }.LastUpdated.ToUniversalTime());
+                Assert.Equal(time, new StoreItemSuiteContent { UpdateDate = time }.UpdateDate.ToUniversalTime());
+            }
+            finally
+            {
+                CultureInfo.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void Exceptions_FormatTheirMessages()
         {
             var uri = new Uri("http://h/x");

@@ -63,11 +63,11 @@ namespace NationalInstruments.PackageManagement.Store.Models
                 DateTime.TryParseExact(LastUpdatedString, DateTimeFormat, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out parsedTime);
                 return parsedTime;
             }
-            // The value is formatted with the current culture and its own offset, so a Utc value
+            // The value is formatted with the invariant culture and its own offset, so a Utc value
             // writes "+00:00" and a local value writes the machine's offset.
             set
             {
-                LastUpdatedString = value.ToString(DateTimeFormat);
+                LastUpdatedString = value.ToString(DateTimeFormat, CultureInfo.InvariantCulture);
             }
         }
 

@@ -43,7 +43,7 @@ namespace NationalInstruments.PackageManagement.Store.Models
             // same instant, precise to the millisecond.
             set
             {
-                LastUpdatedString = value.ToString(StoreItem.DateTimeFormat);
+                LastUpdatedString = value.ToString(StoreItem.DateTimeFormat, CultureInfo.InvariantCulture);
             }
         }
 

@@ -61,7 +61,7 @@ namespace NationalInstruments.PackageManagement.Store.Models
             // Kind is correct.
             set
             {
-                UpdateDateString = value.ToString(StoreItem.DateTimeFormat);
+                UpdateDateString = value.ToString(StoreItem.DateTimeFormat, CultureInfo.InvariantCulture);
             }
         }
 
