@@ -58,7 +58,7 @@ namespace NationalInstruments.PackageManagement.Store
 
     /// <summary>
     /// Records the full request (URI, query string, body, headers) that failed. The headers include
-    /// the API key header, so they are kept alongside the error.
+    /// the API key header, so they are kept in memory only and are not serialized with the error.
     /// </summary>
     public abstract class RequestException : StoreApiException
     {
@@ -100,7 +100,7 @@ namespace NationalInstruments.PackageManagement.Store
             info.AddValue("Uri", Uri, typeof(Uri));
             info.AddValue("GetParameters", GetParameters, typeof(string));
             info.AddValue("PostParameters", PostParameters, typeof(HttpContent));
-            info.AddValue("Headers", Headers, typeof(Dictionary<string, string>));
+            info.AddValue("Headers", null, typeof(Dictionary<string, string>));
             base.GetObjectData(info, context);
         }
     }
