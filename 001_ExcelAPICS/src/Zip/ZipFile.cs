@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.IO.Compression;
+using RalsaLix;
 
 namespace Zip
 {
@@ -14,13 +15,13 @@ namespace Zip
             if (!Directory.Exists(folderToBeZippedPath))
             {
                 // E_INVALIDARG: source folder missing.
-                return (-2147024809); //E_INVALIDARG(Invalid argument value.)
+                return ErrorConstants.E_INVALIDARG;
             }
             // The zip's parent folder must already exist; a bare file name has an empty directory
             // and fails here.
             if (!Directory.Exists(Path.GetDirectoryName(zipFilePath)))
             {
-                return (-2147090424); // Invalid   argument errors
+                return ErrorConstants.ERR_INVALIDARG_2;
             }
             try
             {
@@ -29,9 +30,9 @@ namespace Zip
             }
             catch (Exception)
             {
-                return (-2147467259);  //	Unspecified error
+                return ErrorConstants.E_FAIL;
             }
-            return 0;
+            return ErrorConstants.S_OK;
         }
 
 
@@ -39,12 +40,12 @@ namespace Zip
         {
             if (!File.Exists(zipFilePath))
             {
-                return (-2147024809); //E_INVALIDARG(Invalid argument value.)
+                return ErrorConstants.E_INVALIDARG;
             }
             // The target folder must already exist.
             if (!Directory.Exists(targetFolder))
             {
-                return (-2147090424); // Invalid   argument errors
+                return ErrorConstants.ERR_INVALIDARG_2;
             }
             try
             {
@@ -53,9 +54,9 @@ namespace Zip
             }
             catch (Exception)
             {
-                return (-2147467259);  //	Unspecified error
+                return ErrorConstants.E_FAIL;
             }
-            return 0;
+            return ErrorConstants.S_OK;
         }
     }
 }
