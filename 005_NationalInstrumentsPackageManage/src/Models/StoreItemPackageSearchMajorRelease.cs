@@ -27,14 +27,14 @@ namespace NationalInstruments.PackageManagement.Store.Models
             {
                 DateTime result;
                 // A null or non-matching string yields DateTime.MinValue, never an exception.
-                DateTime.TryParseExact(LastUpdatedString, "yyyy-MM-ddTHH:mm:ss.fffzzz", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out result);
+                DateTime.TryParseExact(LastUpdatedString, StoreItem.DateTimeFormat, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out result);
                 return result;
             }
             set
             {
                 // Writes the same pattern the getter parses, so a value round-trips; zzz writes
                 // the local offset for Unspecified or Local kinds, for example "+02:00".
-                LastUpdatedString = value.ToString("yyyy-MM-ddTHH:mm:ss.fffzzz", CultureInfo.InvariantCulture);
+                LastUpdatedString = value.ToString(StoreItem.DateTimeFormat, CultureInfo.InvariantCulture);
             }
         }
 

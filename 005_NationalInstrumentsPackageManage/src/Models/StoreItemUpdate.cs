@@ -44,7 +44,7 @@ namespace NationalInstruments.PackageManagement.Store.Models
                 // Returns DateTime.MinValue when the string is null or fails the exact pattern,
                 // for example when milliseconds or the offset are missing; callers cannot tell
                 // that from a real date.
-                DateTime.TryParseExact(ReleaseDateString, "yyyy-MM-ddTHH:mm:ss.fffzzz", CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out result);
+                DateTime.TryParseExact(ReleaseDateString, StoreItem.DateTimeFormat, CultureInfo.InvariantCulture, DateTimeStyles.AssumeUniversal, out result);
                 return result;
             }
         }
