@@ -12,7 +12,7 @@ namespace NationalInstruments.PackageManagement.Deployment
 {
     internal class OfflineInstallerMetadata : IInstallerMetadata
     {
-        private static readonly string SuiteFileRelativePath = Path.Combine("bin", "suite.dat");
+        private static readonly string SuiteFileRelativePath = Path.Combine("bin", DeploymentExportInformation.SuiteDefinitionFileName);
         private static readonly string InstallExecutableRelativePath = Path.Combine("bin", "Install.exe");
 
         public OfflineInstallerMetadata(string installerPath, Version schemaVersion)
