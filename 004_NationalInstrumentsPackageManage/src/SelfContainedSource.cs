@@ -201,7 +201,7 @@ namespace NationalInstruments.PackageManagement.Deployment
 
             await Task.WhenAll(PackageLocatorStrategies.Select(strategy => strategy.OnGetPackagesStarted(exportInfo)));
             var strategiesExceptions = new List<Exception>();
-            object exceptionDispatchInfo = null;
+            Exception caughtException = null;
             try
             {
                 foreach (var packageLocatorStrategy in PackageLocatorStrategies)
@@ -248,22 +248,17 @@ namespace NationalInstruments.PackageManagement.Deployment
             {
                 // An exception that ends the loop, such as cancellation, is held until the end
                 // hooks have run, then rethrown below.
-                exceptionDispatchInfo = ex;
+                caughtException = ex;
             }
             finally
             {
                 await Task.WhenAll(PackageLocatorStrategies.Select(strategy => strategy.OnGetPackagesEnded(exportInfo)));
             }
-            if (exceptionDispatchInfo != null)
+            if (caughtException != null)
             {
-                var remotingException = exceptionDispatchInfo as Exception;
-                if (remotingException != null)
-                {
-                    // Capture keeps the original stack trace when the exception is rethrown after
-                    // the await in the finally block.
-                    ExceptionDispatchInfo.Capture(remotingException).Throw();
-                }
-                throw (Exception)exceptionDispatchInfo;
+                // Capture keeps the original stack trace when the exception is rethrown after
+                // the await in the finally block.
+                ExceptionDispatchInfo.Capture(caughtException).Throw();
             }
             /// Package was not found, so an exception will be thrown.
             if (!packageFound)
