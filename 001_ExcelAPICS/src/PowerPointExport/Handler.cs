@@ -25,8 +25,8 @@ namespace PowerPointExport
             Int32 nItemPictureDrawingIndex = -1;
 
             LayoutSlide foundedLayout = null;
-            IEnumerable<GemBox.Presentation.Drawing> drawings = null;
-            IEnumerable<GemBox.Presentation.Drawing> drawings1 = null;
+            IEnumerable<GemBox.Presentation.Drawing> titleDrawings = null;
+            IEnumerable<GemBox.Presentation.Drawing> captionDrawings = null;
 
             // Takes the first layout with a title placeholder; its caption target is the subtitle
             // placeholder, else the picture placeholder, else none.
@@ -34,34 +34,34 @@ namespace PowerPointExport
             {
                 foreach (LayoutSlide layoutSlide in masterSlide.LayoutSlides)
                 {
-                    drawings = layoutSlide.Content.Drawings.OfType<Shape>().Where(item =>
+                    titleDrawings = layoutSlide.Content.Drawings.OfType<Shape>().Where(item =>
                         item.Placeholder?.PlaceholderType == PlaceholderType.Title
                         );
-                    if (drawings.Count() > 0)
+                    if (titleDrawings.Count() > 0)
                     {
                         foundedLayout = layoutSlide;
                         // Drawing indexes are stored because every new slide built from this
                         // layout lists its drawings in the same order.
-                        nItemTitleDrawingIndex = layoutSlide.Content.Drawings.IndexOf(drawings.First());
+                        nItemTitleDrawingIndex = layoutSlide.Content.Drawings.IndexOf(titleDrawings.First());
 
-                        drawings1 = layoutSlide.Content.Drawings.OfType<Shape>().Where(item =>
+                        captionDrawings = layoutSlide.Content.Drawings.OfType<Shape>().Where(item =>
                             item.Placeholder?.PlaceholderType == PlaceholderType.SubTitle
                             );
-                        if (drawings1.Count() > 0)
+                        if (captionDrawings.Count() > 0)
                         {
-                            nItemSubtitleDrawingIndex = layoutSlide.Content.Drawings.IndexOf(drawings1.First());
+                            nItemSubtitleDrawingIndex = layoutSlide.Content.Drawings.IndexOf(captionDrawings.First());
 
                             break;
                         }
                         else
                         {
-                            drawings1 = layoutSlide.Content.Drawings.OfType<Shape>().Where(item =>
+                            captionDrawings = layoutSlide.Content.Drawings.OfType<Shape>().Where(item =>
                                 item.Placeholder?.PlaceholderType == PlaceholderType.Picture
                                 );
-                            if (drawings1.Count() <= 0)
+                            if (captionDrawings.Count() <= 0)
                                 break;
                             else
-                                nItemPictureDrawingIndex = layoutSlide.Content.Drawings.IndexOf(drawings1.First());
+                                nItemPictureDrawingIndex = layoutSlide.Content.Drawings.IndexOf(captionDrawings.First());
 
                             break;
                         }
