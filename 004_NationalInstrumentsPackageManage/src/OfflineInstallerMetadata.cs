@@ -54,12 +54,10 @@ namespace NationalInstruments.PackageManagement.Deployment
             {
                 // The query stays lazy: products are built only when the caller enumerates the
                 // result, after this task has completed.
-                var mediaProducts = MediaSuiteReader
+                return MediaSuiteReader
                     .ReadSuite(suiteFile, packageManager)
                     .SuiteContents
                     .Select(content => CreateDynamicProduct(Path.GetDirectoryName(suiteFile)!, content));
-
-                return mediaProducts;
             }, cancellationToken);
         }
 

@@ -136,8 +136,7 @@ namespace NationalInstruments.PackageManagement.Deployment
                     break;
 
 				case SourceOutputType.AbsolutePartial:
-                    var feeds = await GenerateAbsolutePartialFeed(dependenciesToExport, exportInfo);
-					_feeds.Add(feeds);
+					_feeds.Add(await GenerateAbsolutePartialFeed(dependenciesToExport, exportInfo));
 					break;
 
 				default:

@@ -92,7 +92,7 @@ namespace NationalInstruments.PackageManagement.Deployment
                 packageManager = new PackageManager();
                 // The session is named after this assembly and its version, so the package manager
                 // sees the deployment API as the client.
-                packageManager.InitializeSession(this.GetType().Assembly.GetName().Name.ToString(), this.GetType().Assembly.GetName().Version.ToString());
+                packageManager.InitializeSession(this.GetType().Assembly.GetName().Name, this.GetType().Assembly.GetName().Version.ToString());
                 this._shouldDisposePackageManager = true;
             }
             else

@@ -105,10 +105,10 @@ namespace NationalInstruments.PackageManagement.Deployment
                                 break;
                             }
 
-                            var sanitizedFeedPaths = majorRelease.Feeds.Select(feed => feed.Path);
+                            var feedPaths = majorRelease.Feeds.Select(feed => feed.Path);
                             // The package is downloaded from the release's feed paths only, not
                             // from feeds already configured on the package manager.
-                            var downloadedFile = await DownloadPackage(packageMetadata, outputPath, exportInfo.PackageManager, sanitizedFeedPaths);
+                            var downloadedFile = await DownloadPackage(packageMetadata, outputPath, exportInfo.PackageManager, feedPaths);
 
                             // The file is copied into the download cache before its path is
                             // returned. A failed copy fails the whole call, even though the

@@ -283,7 +283,7 @@ namespace NationalInstruments.PackageManagement.Store
             var requestUri = UriProvider.GetStoreUri(requestType, storeParameters, UsePreview);
             // The request runs on a thread-pool thread so the caller's synchronization context is
             // not held while headers are built and the request executes.
-            var responseString = await Task.Run(async () =>
+            return await Task.Run(async () =>
             {
                 var headers = new Dictionary<string, string>();
                 headers["User-Agent"] = UserAgent;
@@ -304,7 +304,6 @@ namespace NationalInstruments.PackageManagement.Store
                     return await RequestExecutor.ExecuteJsonRequest(requestUri, storeParameters.GetParameters, postParameters, headers);
                 }
             });
-            return responseString;
         }
     }
 }
