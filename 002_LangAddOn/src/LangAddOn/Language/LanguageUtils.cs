@@ -52,10 +52,10 @@ namespace LangAddOn.Language
           // The group must be opened before the first edit and closed after the last one.
           // Otherwise each replacement becomes a separate undo step.
           scriptDocument.UndoRedo.StartGroup(DocumentModificationType.SilentLoad);
-          AstNodeList arrResultNodes1 = new AstNodeList(null);
+          AstNodeList arrResultNodes = new AstNodeList(null);
           // Collects every identifier spelled like the name, compared without regard to case as
           // VBScript does. Method names, parameters and locals are included at this point.
-          bAnswer = this.SearchForVarialesAndObjects(compilationUnit, originalName, FilterForObjectAndVariableSearch.eAll, ref arrResultNodes1);
+          bAnswer = this.SearchForVarialesAndObjects(compilationUnit, originalName, FilterForObjectAndVariableSearch.eAll, ref arrResultNodes);
           AstNodeList nodeList = new AstNodeList(null);
           // Collects the scopes in which the name is declared again, such as a method with a
           // parameter of that name or a local Dim. The rename must skip uses inside those scopes.
@@ -63,8 +63,8 @@ namespace LangAddOn.Language
           bool bDelete = true;
           // Drops the collected uses whose start offset lies inside one of those scopes. What
           // remains refers to the global name.
-          bAnswer &= this.RemoveNodesInDefitionRanges(ref nodeList, ref arrResultNodes1, bDelete);
-          bAnswer &= this.RenameNodes(scriptDocument, arrResultNodes1, newName, minLineIndex);
+          bAnswer &= this.RemoveNodesInDefitionRanges(ref nodeList, ref arrResultNodes, bDelete);
+          bAnswer &= this.RenameNodes(scriptDocument, arrResultNodes, newName, minLineIndex);
           scriptDocument.UndoRedo.EndGroup();
           this.MarkDocumentModified(scriptDocument);
         }
@@ -173,8 +173,7 @@ namespace LangAddOn.Language
           QualifiedIdentifier name = new QualifiedIdentifier(functionName);
           VBSMethodeBaseType vbsMethodBaseType = new VBSMethodeBaseType(Modifiers.Public, name);
           vbsMethodBaseType.ParentNode = compilationUnit.RootNode;
-          AstNodeList arrResultNodes = new AstNodeList(null);
-          arrResultNodes = this.FindFunctionCallers(compilationUnit, vbsMethodBaseType, false, scriptDocument);
+          AstNodeList arrResultNodes = this.FindFunctionCallers(compilationUnit, vbsMethodBaseType, false, scriptDocument);
           nAnswer = this.AddArgumentToFunctionCallers(scriptDocument, arrResultNodes, functionName, 1, parameterValue);
           scriptDocument.UndoRedo.EndGroup();
           this.MarkDocumentModified(scriptDocument);
@@ -205,7 +204,6 @@ namespace LangAddOn.Language
           for (int nIdx = 0; nIdx < arrFuncSignChanges.GetLength(0); nIdx++)
           {
             name.Text = arrFuncSignChanges[nIdx, 0];
-            AstNodeList arrResultNodes = new AstNodeList(null);
             if (FindFunctionCallers(compilationUnit, vbsMethodBaseType, false, scriptDocument).Count > 0)
             {
               string parameterValue = arrFuncSignChanges[nIdx, 1];
@@ -466,12 +464,12 @@ namespace LangAddOn.Language
       }
       else
       {
-        var qExpression = node as InvocationExpression;
-        if (qExpression != null)
+        var funcCall = node as InvocationExpression;
+        if (funcCall != null)
         {
           // For a call, only the called expression is replaced, so the argument list keeps its
           // text.
-          bAnswer = document.ReplaceText(DocumentModificationType.SilentLoad, qExpression.Expression.TextRange, newName);
+          bAnswer = document.ReplaceText(DocumentModificationType.SilentLoad, funcCall.Expression.TextRange, newName);
           bAnswer = true;
         }
         else
@@ -492,10 +490,10 @@ namespace LangAddOn.Language
             }
             else
             {
-              var funcCall = node as QualifiedIdentifier;
-              if (funcCall != null)
+              var qualName = node as QualifiedIdentifier;
+              if (qualName != null)
               {
-                bAnswer = document.ReplaceText(DocumentModificationType.SilentLoad, funcCall.TextRange, newName);
+                bAnswer = document.ReplaceText(DocumentModificationType.SilentLoad, qualName.TextRange, newName);
                 bAnswer = true;
               }
               else
