@@ -238,7 +238,6 @@ namespace LangAddOn.Language
                     foreach (string tempTlb in m_TypeLibsMap)
                     {
                         tokenDef.LibrarySource = tempTlb;
-                        string tempProgId = sgProgId;
 
                         if (TypelibHelper.DoesContainInterface(sgProgId, tempTlb, tlbReaderOld))
                         {
@@ -254,8 +253,8 @@ namespace LangAddOn.Language
 
                             // LibrarySource is set twice on purpose: DefinedInInterface takes the
                             // ProgID, while the final LibrarySource is the library file path.
-                            tokenDef.LibrarySource = tempProgId;
-                            tokenDef.DefinedInInterface = tempProgId;
+                            tokenDef.LibrarySource = sgProgId;
+                            tokenDef.DefinedInInterface = sgProgId;
                             tokenDef.LibrarySourceType = TokenDefinition.LibSource.eFileBased;
                             tokenDef.LibrarySource = tempTlb;
 

@@ -52,7 +52,7 @@ namespace LangAddOn.Language
         private static LanguageConstantListDIAdem languageConstantListDIAdem = new LanguageConstantListDIAdem();
         private static LanguageConstantListDIAdemAutoCompl languageConstantListDIAdemAutoCompl = new LanguageConstantListDIAdemAutoCompl();
         private static LanguageObjectListDIAdem languageObjectListDIAdem = new LanguageObjectListDIAdem();
-        private static LanguageVariableListDIAdemAutoComplete languageObjectListDIAdemAutoCompl = new LanguageVariableListDIAdemAutoComplete();
+        private static LanguageVariableListDIAdemAutoComplete languageVariableListDIAdemAutoComplete = new LanguageVariableListDIAdemAutoComplete();
 
         /// <summary>
         /// Special Language Initialization
@@ -64,14 +64,14 @@ namespace LangAddOn.Language
             this.AddIdentifierList(languageConstantListDIAdem);
             this.AddIdentifierList(languageConstantListDIAdemAutoCompl);
             this.AddIdentifierList(languageObjectListDIAdem);
-            this.AddIdentifierList(languageObjectListDIAdemAutoCompl);
+            this.AddIdentifierList(languageVariableListDIAdemAutoComplete);
 
             // Doc infos are set after the lists are added; if the file is not found on disk,
             // SetDocInfos leaves the list without doc support instead of failing.
             languageCommandListDIAdem.SetDocInfos(AdditionalIntelliInfos.CINFO_DOC_RELATIV_DOCU_FOLDER + "DIAdem Command.xml", "IDIAdem");
             // The variable auto-complete list and the object list both point at the variable
             // documentation file under the same interface name.
-            languageObjectListDIAdemAutoCompl.SetDocInfos(AdditionalIntelliInfos.CINFO_DOC_RELATIV_DOCU_FOLDER + "DIAdem Variable.xml", "IDIAdem");
+            languageVariableListDIAdemAutoComplete.SetDocInfos(AdditionalIntelliInfos.CINFO_DOC_RELATIV_DOCU_FOLDER + "DIAdem Variable.xml", "IDIAdem");
             languageObjectListDIAdem.SetDocInfos(AdditionalIntelliInfos.CINFO_DOC_RELATIV_DOCU_FOLDER + "DIAdem Variable.xml", "IDIAdem");
 
             // Each style key matches a sub key used by the identifier lists, so renaming one side
