@@ -215,7 +215,6 @@ namespace LangAddOn.Language
                                                                         // 1.255, which scores 1000255.
                                                                         if (shortMajorVerion * 1000000 + shortMinorVersion > dBestVersion)
                                                                         {
-                                                                            short nVersionMajor = shortMajorVerion;
                                                                             // LibVersMinor and sgBestVersion only change when a
                                                                             // version beats the best one seen so far.
                                                                             // sgFoundFile is overwritten by every version that
@@ -223,7 +222,7 @@ namespace LangAddOn.Language
                                                                             // of the last win.
                                                                             LibVersMinor = shortMinorVersion;
                                                                             sgBestVersion = sgVersion;
-                                                                            dBestVersion = nVersionMajor * 1000000 + LibVersMinor;
+                                                                            dBestVersion = shortMajorVerion * 1000000 + LibVersMinor;
                                                                             foundSomething = true;
                                                                             // Search for sub-key
                                                                             RegistryKey versionKey = typeLibSubKey.OpenSubKey(sgVersion);
@@ -446,9 +445,9 @@ namespace LangAddOn.Language
                     // try to find information using TypeInfo information
                     if (!bRetVal)
                     {
-                        char[] charsToTrim = {'.'};
+                        char[] splitArray = {'.'};
                         string simpleInterfaceName = sgInterfaceProgId;
-                        string[] splitRes = sgInterfaceProgId.Split(charsToTrim, 2);
+                        string[] splitRes = sgInterfaceProgId.Split(splitArray, 2);
                         if (splitRes.GetLength(0) == 1)
                         {
                             simpleInterfaceName = splitRes[0];
@@ -491,7 +490,7 @@ namespace LangAddOn.Language
             for (short typeIdx = 0; typeIdx<tlbReader.TypeInfos.Count; typeIdx++)
             {
                 ITypeInfo pTypeInfo = null;
-                tlbReader.GetTypeInfo((int)typeIdx, out pTypeInfo);
+                tlbReader.GetTypeInfo(typeIdx, out pTypeInfo);
                 TlbReader.GetTypeAttr(pTypeInfo, out TYPEATTR ta);
                 // Guid.ToString never returns an empty string, so this check never skips an entry.
                 if (!string.IsNullOrEmpty(ta.guid.ToString()))
@@ -578,8 +577,6 @@ namespace LangAddOn.Language
 					}
 				}
 
-				int rtcInfosNotAvailable = ErrIncompatibleSearchType;
-				
 				string sgObjectName = oTokenDefTreeCurrItem.DefinedInInterfaceNameSimplified;
 				if (string.IsNullOrEmpty(sgObjectName))
 				{
@@ -611,7 +608,7 @@ namespace LangAddOn.Language
 					}
 					else
 					{
-						resultSet = new ResultSet(sgObjectName, rtcInfosNotAvailable);
+						resultSet = new ResultSet(sgObjectName, ErrIncompatibleSearchType);
 					}
 					if (resultSet != null && resultSet.Valid)
 					{
@@ -907,12 +904,12 @@ namespace LangAddOn.Language
                             // automation plumbing.
                             if (!suceed && element.Parent != null && string.Compare(element.Parent.Name, "IDispatch", true) != 0)
                             {
-                                string temp1 = newResultSet.TypeInfoName;
+                                string sgDerivedInterfaceName = newResultSet.TypeInfoName;
                                 newResultSet = new ResultSet(element.Parent.Name);
                                 suceed = FillMemberList(oEditor, newResultSet, tlbReader, ref testMembers, oTokenDefTree.GetLast(), 0);
                                 if (suceed)
                                 {
-                                    HelpStringForInterface pHelpInfo = GetHelpStringForInterface(tlbReader, temp1);
+                                    HelpStringForInterface pHelpInfo = GetHelpStringForInterface(tlbReader, sgDerivedInterfaceName);
                                     if (pHelpInfo != null && pHelpInfo.IsOneWord)
                                     {
                                         newResultSet.HelpString = pHelpInfo.HelpString;
@@ -971,20 +968,20 @@ namespace LangAddOn.Language
 
             // treat Enums as simple Const struct
             bool bTreatAsEnum = false;
-            ITypeInfo pDummyInfo = tlbReader.GetTypeInfo(nInfo);
+            ITypeInfo pTypeInfo = tlbReader.GetTypeInfo(nInfo);
 
-            if (pDummyInfo != null)
+            if (pTypeInfo != null)
 			{
-				if (TlbReader.GetTypeKindForTypeInfo(pDummyInfo) == TYPEKIND.TKIND_ENUM)
+				if (TlbReader.GetTypeKindForTypeInfo(pTypeInfo) == TYPEKIND.TKIND_ENUM)
 				{
 					resultSet.IsEnum = true;
 					bTreatAsEnum = true;
 				}
-				else if (TlbReader.GetTypeKindForTypeInfo(pDummyInfo) == TYPEKIND.TKIND_ALIAS)
+				else if (TlbReader.GetTypeKindForTypeInfo(pTypeInfo) == TYPEKIND.TKIND_ALIAS)
 				{
 					// Aliases of enums are shown as constants too, so a typedef'd enum lists its
 					// values.
-					if (TlbReader.GetTypeKindForTypeInfo(TlbReader.GetResolvedTypeForAlias(pDummyInfo)) == TYPEKIND.TKIND_ENUM)
+					if (TlbReader.GetTypeKindForTypeInfo(TlbReader.GetResolvedTypeForAlias(pTypeInfo)) == TYPEKIND.TKIND_ENUM)
 					{
 						resultSet.IsEnum = true;
 						bTreatAsEnum = true;
@@ -993,7 +990,7 @@ namespace LangAddOn.Language
 			}
 
             eItemType eType = eItemType.Unknown;
-            Dictionary<string, MemberInfo> resultMembers = tlbReader.GetMembers(pDummyInfo, implTypeFlage);
+            Dictionary<string, MemberInfo> resultMembers = tlbReader.GetMembers(pTypeInfo, implTypeFlage);
             // GetEnumerator is removed from these two collection types so it is not offered as a
             // script member.
             if (string.Compare(resultSet.TypeInfoName, "IVbsArgumentCollection", StringComparison.InvariantCultureIgnoreCase) == 0 
@@ -1022,23 +1019,23 @@ namespace LangAddOn.Language
 						if ((vt == VarEnum.VT_VOID) || (vt == VarEnum.VT_HRESULT))
 						{
 							eType = eItemType.Sub;
-							IconId = 25;
+							IconId = (int)IntelliHelper.eStyle.TypeLibMethod;
 						}
 						else
 						{
 							eType = eItemType.Function;
-							IconId = 25;
+							IconId = (int)IntelliHelper.eStyle.TypeLibMethod;
 						}
 						if (isEvent)
 						{
 							eType = eItemType.Event;
-							IconId = 27;
+							IconId = (int)IntelliHelper.eStyle.TypeLibEvent;
 						}
 					}
 					else
 					{
 						eType = eItemType.Property;
-						IconId = 26;
+						IconId = (int)IntelliHelper.eStyle.TypeLibProperty;
 					}
 
 					oMethodeHeader.Append(DocuFormatter.BuildMethodHeader(resultMemberItem.Value.Name, eType));
@@ -1050,7 +1047,7 @@ namespace LangAddOn.Language
 						foreach (var resultParamItem in resultMemberItem.Value.Parameters)
 						{
 							bool bByVal = true;
-							ParamInfo pTypeInfo = resultParamItem.Value;
+							ParamInfo pParamInfo = resultParamItem.Value;
 							if (bFirstRun == false)
 							{
 								oMethodeHeader.Append(", ");
@@ -1059,17 +1056,17 @@ namespace LangAddOn.Language
 							// FHASDEFAULT counts as optional and FOPT counts as default, and both
 							// set bIsDefault. Each flag is tested on its own, so a parameter with
 							// combined flags such as FIN|FOPT still matches.
-							bool bIsOptional = (pTypeInfo.Paramflag & PARAMFLAG.PARAMFLAG_FHASDEFAULT) != 0;
-							bool bIsDefault = (((pTypeInfo.Paramflag & PARAMFLAG.PARAMFLAG_FOPT) != 0) || bIsOptional);
+							bool bIsOptional = (pParamInfo.Paramflag & PARAMFLAG.PARAMFLAG_FHASDEFAULT) != 0;
+							bool bIsDefault = (((pParamInfo.Paramflag & PARAMFLAG.PARAMFLAG_FOPT) != 0) || bIsOptional);
 							ITypeInfo pChildInfo = null;
 							TYPEKIND itemType = TYPEKIND.TKIND_MAX;
-							int varType = (int)pTypeInfo.ReturnType.VarType;
+							int varType = (int)pParamInfo.ReturnType.VarType;
 							// Only VT_EMPTY, optionally with the array or vector bit, reaches this
 							// branch. Here the reader stores the type as a named user type that is
 							// resolved through type info.
 							if ((varType & ~(int)(VarEnum.VT_ARRAY | VarEnum.VT_VECTOR)) == 0)
 							{
-								if (tlbReader.GetTypeInfo(pTypeInfo.ReturnType.Name, out pChildInfo))
+								if (tlbReader.GetTypeInfo(pParamInfo.ReturnType.Name, out pChildInfo))
 								{
 									itemType = TlbReader.GetTypeKindForTypeInfo(pChildInfo);
 									if (itemType == TYPEKIND.TKIND_ALIAS)
@@ -1087,13 +1084,13 @@ namespace LangAddOn.Language
 										// Interface pointers are passed by value at one level of
 										// indirection. A second level, such as IFoo**, means
 										// ByRef.
-										bByVal = (pTypeInfo.ReturnType.PointerLevel == 1);
+										bByVal = (pParamInfo.ReturnType.PointerLevel == 1);
 										break;
 									case TYPEKIND.TKIND_RECORD:
 										bByVal = false;
 										break;
 									default:
-										bByVal = (pTypeInfo.ReturnType.PointerLevel == 0);
+										bByVal = (pParamInfo.ReturnType.PointerLevel == 0);
 										break;
 								}
 								if (bByVal)
@@ -1104,21 +1101,21 @@ namespace LangAddOn.Language
 								{
 									oMethodeHeader.Append(DocuFormatter.BuildArgumentHeader(bByVal, bIsDefault));  //"ByRef "
 								}
-								oMethodeHeader.Append(DocuFormatter.BuildArgumentBody(pTypeInfo.Name));
-								bool isExternalType = false;
+								oMethodeHeader.Append(DocuFormatter.BuildArgumentBody(pParamInfo.Name));
+								bool isArray = false;
 								if (0 != (varType & (int)(VarEnum.VT_ARRAY | VarEnum.VT_VECTOR)))
 								{
-									isExternalType = true;
+									isArray = true;
 								}
                                 if (pChildInfo == null)
                                 {
-                                    oMethodeHeader.Append(DocuFormatter.BuildArgumentFooter("Unknown", isExternalType, bIsDefault));
+                                    oMethodeHeader.Append(DocuFormatter.BuildArgumentFooter("Unknown", isArray, bIsDefault));
                                     continue;
                                 }
                                 string sgName = TlbReader.GetTypeInfoDocumentation(pChildInfo).Name;
-                                if (pTypeInfo.ReturnType.IsExternalType)
+                                if (pParamInfo.ReturnType.IsExternalType)
                                 {
-                                    oMethodeHeader.Append(DocuFormatter.BuildArgumentFooter(sgName, isExternalType, bIsDefault));
+                                    oMethodeHeader.Append(DocuFormatter.BuildArgumentFooter(sgName, isArray, bIsDefault));
                                     continue;
                                 }
                                 switch (itemType)
@@ -1130,12 +1127,12 @@ namespace LangAddOn.Language
                                         HelpStringForInterface pParamHelpInfo = GetHelpStringForInterface(tlbReader, sgName);
                                         if (pParamHelpInfo != null && pParamHelpInfo.IsOneWord)
                                         {
-                                            oMethodeHeader.Append(DocuFormatter.BuildArgumentFooter(pParamHelpInfo.HelpString, isExternalType,
+                                            oMethodeHeader.Append(DocuFormatter.BuildArgumentFooter(pParamHelpInfo.HelpString, isArray,
                                                 bIsDefault));
                                         }
                                         else
                                         {
-                                            oMethodeHeader.Append(DocuFormatter.BuildArgumentFooter(sgName, isExternalType, bIsDefault));
+                                            oMethodeHeader.Append(DocuFormatter.BuildArgumentFooter(sgName, isArray, bIsDefault));
                                         }
                                         break;
                                     case TYPEKIND.TKIND_ENUM:
@@ -1145,7 +1142,7 @@ namespace LangAddOn.Language
                                         {
                                             sgInterfaceIdent = ResolveTypeInformation(tlbReader, pChildInfo);
                                         }
-                                        oMethodeHeader.Append(DocuFormatter.BuildArgumentFooter(sgInterfaceIdent, isExternalType,
+                                        oMethodeHeader.Append(DocuFormatter.BuildArgumentFooter(sgInterfaceIdent, isArray,
                                             bIsDefault));
                                         break;
                                     case TYPEKIND.TKIND_RECORD:
@@ -1153,7 +1150,7 @@ namespace LangAddOn.Language
                                     default:
                                     {
                                         string strDefinedin = ResolveTypeInformation(tlbReader, pChildInfo);
-                                        oMethodeHeader.Append(DocuFormatter.BuildArgumentFooter(strDefinedin, isExternalType, bIsDefault));
+                                        oMethodeHeader.Append(DocuFormatter.BuildArgumentFooter(strDefinedin, isArray, bIsDefault));
                                     }
                                     break;
                                 }
@@ -1162,9 +1159,9 @@ namespace LangAddOn.Language
 							{
 								// Built-in types are ByVal only with no pointer. For example,
 								// long* is shown as ByRef.
-								bByVal = (0 == pTypeInfo.ReturnType.PointerLevel);
+								bByVal = (0 == pParamInfo.ReturnType.PointerLevel);
 								oMethodeHeader.Append(DocuFormatter.BuildArgumentHeader(bByVal, bIsDefault)); //"ByVal "
-								oMethodeHeader.Append(DocuFormatter.BuildArgumentBody(pTypeInfo.Name));
+								oMethodeHeader.Append(DocuFormatter.BuildArgumentBody(pParamInfo.Name));
 								string sgTypeName = GetTypeName(varType);
 								oMethodeHeader.Append(DocuFormatter.BuildArgumentFooter(sgTypeName, false, bIsDefault));
 								continue;
@@ -1191,13 +1188,12 @@ namespace LangAddOn.Language
 								case VarEnum.VT_UI8:
 								case VarEnum.VT_INT:
 								case VarEnum.VT_UINT:
-									int test = Convert.ToInt32(val);
 									// The hex suffix uses at least two digits. For example, 10
 									// becomes " (&amp;H0a)" and 300 becomes " (&amp;H12c)". The
 									// ampersand is written as an entity, so the prototype text is
 									// read as markup. Convert.ToInt32 throws for 64-bit values
 									// outside the int range.
-									oMethodeHeader.Append(" (&amp;H" + string.Format("{0:x2}", test) + ")");
+									oMethodeHeader.Append(" (&amp;H" + string.Format("{0:x2}", Convert.ToInt32(val)) + ")");
 							     	break;
 							}
 						}
@@ -1209,16 +1205,16 @@ namespace LangAddOn.Language
 						{
 							try
 							{
-								bool bIsExtType = false;
+								bool bIsArray = false;
 								if ((tlbReader.GetTypeInfoProperties(resultMemberItem.Value.ReturnType.Name, out TypeInfoProperties tlbTypeProperties)))
 								{
 									if (0 != ((int)varType & (int)(VarEnum.VT_ARRAY | VarEnum.VT_VECTOR)))
 									{
-										bIsExtType = true;
+										bIsArray = true;
 									}
 									if (resultMemberItem.Value.ReturnType.IsExternalType)
 									{
-										oMethodeHeader.Append(DocuFormatter.BuildMethodFooter(resultMemberItem.Value.ReturnType.Name, bIsExtType, true));
+										oMethodeHeader.Append(DocuFormatter.BuildMethodFooter(resultMemberItem.Value.ReturnType.Name, bIsArray, true));
 									}
 									else
 									{
@@ -1227,11 +1223,11 @@ namespace LangAddOn.Language
 										HelpStringForInterface pReturnHelpInfo = GetHelpStringForInterface(tlbReader, sgName);
 										if (pReturnHelpInfo != null && pReturnHelpInfo.IsOneWord)
 										{
-											oMethodeHeader.Append(DocuFormatter.BuildMethodFooter(pReturnHelpInfo.HelpString, bIsExtType, true));
+											oMethodeHeader.Append(DocuFormatter.BuildMethodFooter(pReturnHelpInfo.HelpString, bIsArray, true));
 										}
 										else
 										{
-											oMethodeHeader.Append(DocuFormatter.BuildMethodFooter(sgName, bIsExtType, true));
+											oMethodeHeader.Append(DocuFormatter.BuildMethodFooter(sgName, bIsArray, true));
 										}
 									}
 								}
@@ -1397,10 +1393,10 @@ namespace LangAddOn.Language
 					break;
 				// Only exact array-of-BSTR and array-of-VARIANT combinations get their own name.
 				// Other array types fall to "Unknown".
-				case (VarEnum)(VarEnum.VT_ARRAY | VarEnum.VT_BSTR):
+				case VarEnum.VT_ARRAY | VarEnum.VT_BSTR:
 					sgRetVal = "StringArray";
 					break;
-				case (VarEnum)(VarEnum.VT_ARRAY | VarEnum.VT_VARIANT):
+				case VarEnum.VT_ARRAY | VarEnum.VT_VARIANT:
 					sgRetVal = "VariantArray";
 					break;
 				default:
