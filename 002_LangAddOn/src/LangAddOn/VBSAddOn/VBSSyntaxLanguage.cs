@@ -164,11 +164,11 @@ namespace LangAddOn.VBSAddOn
             this.ResetAutomaticOutliningBehavior();
 
             // Register lexical states
-            this.LexicalStates.Add(new DefaultLexicalState((int)VBSLexicalStateID.Default, "DefaultState"));
+            this.LexicalStates.Add(new DefaultLexicalState(VBSLexicalStateID.Default, "DefaultState"));
             this.DefaultLexicalState = this.LexicalStates["DefaultState"];
 
             // Set highlight key-to-lexical state association
-            this.LexicalStates[(int)VBSLexicalStateID.Default].DefaultHighlightingStyle = this.HighlightingStyles["DefaultStyle"];
+            this.LexicalStates[VBSLexicalStateID.Default].DefaultHighlightingStyle = this.HighlightingStyles["DefaultStyle"];
 
         }
 
@@ -276,7 +276,7 @@ namespace LangAddOn.VBSAddOn
 
             // Keyword IDs must form one contiguous range between FirstKeyword and LastKeyword,
             // because both this method and the highlighter test membership by range alone.
-            if (((int)VBSTokenID.KeywordStart <= tokenID) && (tokenID <= (int)VBSTokenID.KeywordEnd)) {
+            if ((VBSTokenID.KeywordStart <= tokenID) && (tokenID <= VBSTokenID.KeywordEnd)) {
 
                 // Get the token key
                 string tokenKey = VBSTokenID.GetTokenKey(tokenID);
@@ -292,109 +292,109 @@ namespace LangAddOn.VBSAddOn
             }
             else {
                 switch (tokenID) {
-                    case (int)VBSTokenID.DocumentEnd:
+                    case VBSTokenID.DocumentEnd:
                         return "Document end";
-                    case (int)VBSTokenID.Whitespace:
+                    case VBSTokenID.Whitespace:
                         return "Whitespace";
-                    case (int)VBSTokenID.LineTerminator:
+                    case VBSTokenID.LineTerminator:
                         return "Line terminator";
 
-                    case (int)VBSTokenID.SingleLineComment:
+                    case VBSTokenID.SingleLineComment:
                         return "Single-line comment";
-                    case (int)VBSTokenID.RemComment:
+                    case VBSTokenID.RemComment:
                         return "Rem comment";
-                    case (int)VBSTokenID.DocumentationCommentDelimiter:
+                    case VBSTokenID.DocumentationCommentDelimiter:
                         return "'''";
-                    case (int)VBSTokenID.DocumentationCommentText:
+                    case VBSTokenID.DocumentationCommentText:
                         return "Documentation comment text";
-                    case (int)VBSTokenID.DocumentationCommentTag:
+                    case VBSTokenID.DocumentationCommentTag:
                         return "Documentation comment tag";
-                    case (int)VBSTokenID.DecimalIntegerLiteral:
+                    case VBSTokenID.DecimalIntegerLiteral:
                         return "Integer number";
-                    case (int)VBSTokenID.HexadecimalIntegerLiteral:
+                    case VBSTokenID.HexadecimalIntegerLiteral:
                         return "Hexidecimal integer number";
-                    case (int)VBSTokenID.OctalIntegerLiteral:
+                    case VBSTokenID.OctalIntegerLiteral:
                         return "Octal integer number";
-                    case (int)VBSTokenID.FloatingPointLiteral:
+                    case VBSTokenID.FloatingPointLiteral:
                         return "Floating point number";
-                    case (int)VBSTokenID.CharacterLiteral:
+                    case VBSTokenID.CharacterLiteral:
                         return "Character";
-                    case (int)VBSTokenID.StringLiteral:
+                    case VBSTokenID.StringLiteral:
                         return "String";
-                    case (int)VBSTokenID.DateLiteral:
+                    case VBSTokenID.DateLiteral:
                         return "Date";
-                    case (int)VBSTokenID.Identifier:
+                    case VBSTokenID.Identifier:
                         return "Identifier";
 
-                    case (int)VBSTokenID.LineContinuation:
+                    case VBSTokenID.LineContinuation:
                         return "_";
-                    case (int)VBSTokenID.OpenParenthesis:
+                    case VBSTokenID.OpenParenthesis:
                         return "(";
-                    case (int)VBSTokenID.CloseParenthesis:
+                    case VBSTokenID.CloseParenthesis:
                         return ")";
-                    case (int)VBSTokenID.OpenCurlyBrace:
+                    case VBSTokenID.OpenCurlyBrace:
                         return "{";
-                    case (int)VBSTokenID.CloseCurlyBrace:
+                    case VBSTokenID.CloseCurlyBrace:
                         return "}";
-                    case (int)VBSTokenID.Comma:
+                    case VBSTokenID.Comma:
                         return ",";
-                    case (int)VBSTokenID.Dot:
+                    case VBSTokenID.Dot:
                         return ".";
-                    case (int)VBSTokenID.Colon:
+                    case VBSTokenID.Colon:
                         return ":";
-                    case (int)VBSTokenID.ColonEquals:
+                    case VBSTokenID.ColonEquals:
                         return ":=";
 
-                    case (int)VBSTokenID.ExclamationPoint:
+                    case VBSTokenID.ExclamationPoint:
                         return "!";
-                    case (int)VBSTokenID.StringConcatination:
+                    case VBSTokenID.StringConcatination:
                         return "&";
-                    case (int)VBSTokenID.Multiplication:
+                    case VBSTokenID.Multiplication:
                         return "*";
-                    case (int)VBSTokenID.Addition:
+                    case VBSTokenID.Addition:
                         return "+";
-                    case (int)VBSTokenID.Subtraction:
+                    case VBSTokenID.Subtraction:
                         return "-";
-                    case (int)VBSTokenID.FloatingPointDivision:
+                    case VBSTokenID.FloatingPointDivision:
                         return "/";
-                    case (int)VBSTokenID.IntegerDivision:
+                    case VBSTokenID.IntegerDivision:
                         return "\\";
-                    case (int)VBSTokenID.Exponentiation:
+                    case VBSTokenID.Exponentiation:
                         return "^";
-                    case (int)VBSTokenID.LessThan:
+                    case VBSTokenID.LessThan:
                         return "<";
-                    case (int)VBSTokenID.Equality:
+                    case VBSTokenID.Equality:
                         return "==";
-                    case (int)VBSTokenID.GreaterThan:
+                    case VBSTokenID.GreaterThan:
                         return ">";
-                    case (int)VBSTokenID.LessThanOrEqual:
+                    case VBSTokenID.LessThanOrEqual:
                         return "<=";
-                    case (int)VBSTokenID.GreaterThanOrEqual:
+                    case VBSTokenID.GreaterThanOrEqual:
                         return ">=";
-                    case (int)VBSTokenID.Inequality:
+                    case VBSTokenID.Inequality:
                         return "<>";
-                    case (int)VBSTokenID.LeftShift:
+                    case VBSTokenID.LeftShift:
                         return "<<";
-                    case (int)VBSTokenID.RightShift:
+                    case VBSTokenID.RightShift:
                         return ">>";
 
-                    case (int)VBSTokenID.StringConcatinationAssignment:
+                    case VBSTokenID.StringConcatinationAssignment:
                         return "&=";
-                    case (int)VBSTokenID.MultiplicationAssignment:
+                    case VBSTokenID.MultiplicationAssignment:
                         return "*=";
-                    case (int)VBSTokenID.AdditionAssignment:
+                    case VBSTokenID.AdditionAssignment:
                         return "+=";
-                    case (int)VBSTokenID.SubtractionAssignment:
+                    case VBSTokenID.SubtractionAssignment:
                         return "-=";
-                    case (int)VBSTokenID.FloatingPointDivisionAssignment:
+                    case VBSTokenID.FloatingPointDivisionAssignment:
                         return "/=";
-                    case (int)VBSTokenID.IntegerDivisionAssignment:
+                    case VBSTokenID.IntegerDivisionAssignment:
                         return "\\=";
-                    case (int)VBSTokenID.ExponentiationAssignment:
+                    case VBSTokenID.ExponentiationAssignment:
                         return "^=";
-                    case (int)VBSTokenID.LeftShiftAssignment:
+                    case VBSTokenID.LeftShiftAssignment:
                         return "<<=";
-                    case (int)VBSTokenID.RightShiftAssignment:
+                    case VBSTokenID.RightShiftAssignment:
                         return ">>=";
 
                     default:
@@ -491,48 +491,48 @@ namespace LangAddOn.VBSAddOn
             switch (token.LexicalStateID) {
 
                 // Map default lexical state tokens to the appropriate highlighting key
-                case (int)VBSLexicalStateID.Default:
+                case VBSLexicalStateID.Default:
                     switch (token.ID) {
 
-                        case (int)VBSTokenID.DecimalIntegerLiteral:
-                        case (int)VBSTokenID.HexadecimalIntegerLiteral:
-                        case (int)VBSTokenID.OctalIntegerLiteral:
-                        case (int)VBSTokenID.FloatingPointLiteral:
+                        case VBSTokenID.DecimalIntegerLiteral:
+                        case VBSTokenID.HexadecimalIntegerLiteral:
+                        case VBSTokenID.OctalIntegerLiteral:
+                        case VBSTokenID.FloatingPointLiteral:
                             return GetHighlightingStyleByKey("NumberStyle", ref token);
 
-                        case (int)VBSTokenID.CharacterLiteral:
-                        case (int)VBSTokenID.StringLiteral:
-                        case (int)VBSTokenID.DateLiteral:
+                        case VBSTokenID.CharacterLiteral:
+                        case VBSTokenID.StringLiteral:
+                        case VBSTokenID.DateLiteral:
                             return GetHighlightingStyleByKey("StringStyle", ref token);
 
-                        case (int)VBSTokenID.SingleLineComment:
-                        case (int)VBSTokenID.RemComment:
+                        case VBSTokenID.SingleLineComment:
+                        case VBSTokenID.RemComment:
                             return GetHighlightingStyleByKey("CommentStyle", ref token);
-                        case (int)VBSTokenID.DocumentationCommentDelimiter:
+                        case VBSTokenID.DocumentationCommentDelimiter:
                             return GetHighlightingStyleByKey("CommentStyle", ref token);
 
                         // Identifiers have no fixed style; their colour depends on whether the
                         // extensions know the name, so they are resolved per token.
-                        case (int)VBSTokenID.Identifier: // we need to lookup the style for identifiers 
+                        case VBSTokenID.Identifier: // we need to lookup the style for identifiers 
                             return GetCustomHighlightingStyleByToken(ref token);
 
-                        case (int)VBSTokenID.DIAdemServerCommand:
-                        case (int)VBSTokenID.DIAdemCustomCommand:
+                        case VBSTokenID.DIAdemServerCommand:
+                        case VBSTokenID.DIAdemCustomCommand:
                             return GetHighlightingStyleByKey("DIAdemCommands", ref token);
 
                         default:
                             // Any token ID that is not matched above but falls in the keyword
                             // range gets the keyword style.
-                            if (((int)VBSTokenID.KeywordStart <= token.ID) && (token.ID <= (int)VBSTokenID.KeywordEnd))
+                            if ((VBSTokenID.KeywordStart <= token.ID) && (token.ID <= VBSTokenID.KeywordEnd))
                                 return GetHighlightingStyleByKey("KeywordStyle", ref token);
                             else 	
                                 return GetHighlightingStyleByKey("DefaultStyle", ref token);
                     }
 
                 // Handle tokens in the inactive lexical state
-                case (int)VBSLexicalStateID.DocumentationComment:
+                case VBSLexicalStateID.DocumentationComment:
                     switch (token.ID) {
-                    case (int)VBSTokenID.DocumentationCommentTag:
+                    case VBSTokenID.DocumentationCommentTag:
                         return GetHighlightingStyleByKey("CommentStyle", ref token);
                     default:
                         return GetHighlightingStyleByKey("DefaultStyle", ref token);
@@ -584,31 +584,31 @@ namespace LangAddOn.VBSAddOn
                     // preceding token to inspect.
                     if (tknStream != null && tknStream.Position > 0) {
                         IToken prevToken = tknStream.ReadReverse();
-                        if (prevToken != null && prevToken.ID == (int)VBSTokenID.Dot) {
+                        if (prevToken != null && prevToken.ID == VBSTokenID.Dot) {
                             // this is a case where we need to check for something like
                             //     myvariable.<caret> or myvariable.someclass.<caret> or 
                             //     myvariable(3).myfunction(2).<caret> or "asdas".field.<caret>
                             // there can be more than one level
 
-                            while (((prevToken.ID == (int)VBSTokenID.Identifier) || prevToken.ID == (int)VBSTokenID.Dot)
+                            while (((prevToken.ID == VBSTokenID.Identifier) || prevToken.ID == VBSTokenID.Dot)
                                     && tknStream.Position > 0) {
                                 prevToken = tknStream.ReadReverse();
-                                if (prevToken.ID == (int)VBSTokenID.CloseParenthesis) {
+                                if (prevToken.ID == VBSTokenID.CloseParenthesis) {
                                     // Parenthesised arguments are skipped with a depth counter;
                                     // for "f(g(1)).x" the count goes 1, 2, 1, 0 and stops at the
                                     // opening parenthesis of f.
                                     int upCount = 1;
                                     while (upCount > 0 && tknStream.Position > 0) {
                                         prevToken = tknStream.ReadReverse();
-                                        if (prevToken.ID == (int)VBSTokenID.OpenParenthesis) upCount--;
-                                        else if (prevToken.ID == (int)VBSTokenID.CloseParenthesis) upCount++;
+                                        if (prevToken.ID == VBSTokenID.OpenParenthesis) upCount--;
+                                        else if (prevToken.ID == VBSTokenID.CloseParenthesis) upCount++;
                                     }
                                     // After the matching '(' the token before it is read, so the
                                     // loop continues from the callee name.
                                     if (tknStream.Position > 0) {
                                         prevToken = tknStream.ReadReverse();
                                     }
-                                } else if (prevToken.ID == (int)VBSTokenID.Identifier) {
+                                } else if (prevToken.ID == VBSTokenID.Identifier) {
                                     tokentoCheck = prevToken;
                                 }
                             }
@@ -667,10 +667,10 @@ namespace LangAddOn.VBSAddOn
 
                             // Don't popup if previous character is numeric
                             switch (previousTokenID) {
-                                case (int)VBSTokenID.DecimalIntegerLiteral:
-                                case (int)VBSTokenID.HexadecimalIntegerLiteral:
-                                case (int)VBSTokenID.OctalIntegerLiteral:
-                                case (int)VBSTokenID.FloatingPointLiteral:
+                                case VBSTokenID.DecimalIntegerLiteral:
+                                case VBSTokenID.HexadecimalIntegerLiteral:
+                                case VBSTokenID.OctalIntegerLiteral:
+                                case VBSTokenID.FloatingPointLiteral:
                                     break;
 
                                 default:
@@ -717,7 +717,7 @@ namespace LangAddOn.VBSAddOn
                             VBSToken tk = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset-1).Token as VBSToken;
                             bool show = true;
                             // No parameter info is shown while typing inside a trailing comment.
-                            if(tk != null && tk.ID == (int)VBSTokenID.SingleLineComment) show = false;
+                            if(tk != null && tk.ID == VBSTokenID.SingleLineComment) show = false;
                             if(show) ShowIntelliPromptParameterInfo(syntaxEditor);
                         }
 
@@ -733,7 +733,7 @@ namespace LangAddOn.VBSAddOn
                         {
                             VBSToken tk = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset-1).Token as VBSToken;
                             bool show = true;
-                            if(tk != null && tk.ID == (int)VBSTokenID.SingleLineComment) show = false;
+                            if(tk != null && tk.ID == VBSTokenID.SingleLineComment) show = false;
                             if(show) ShowIntelliPromptParameterInfo(syntaxEditor);
                         }
 
@@ -744,11 +744,11 @@ namespace LangAddOn.VBSAddOn
                             TextStream textStream = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset);
                             textStream.GoToCurrentTokenStart();
                             do {
-                            } while (!textStream.IsAtDocumentStart && textStream.ReadTokenReverse().ID == (int)VBSTokenID.Whitespace);
+                            } while (!textStream.IsAtDocumentStart && textStream.ReadTokenReverse().ID == VBSTokenID.Whitespace);
                             switch (textStream.Token.ID) {
-                                case (int)VBSTokenID.Dim:
+                                case VBSTokenID.Dim:
                                     break;
-                                case (int)VBSTokenID.New:
+                                case VBSTokenID.New:
                                     this.ShowIntelliPromptMemberList(syntaxEditor);
                                     break;
                             }
@@ -992,8 +992,8 @@ namespace LangAddOn.VBSAddOn
                 TextStream s = this.document.GetTextStream(syntaxEditor.Caret.Offset - 1);
                 // Assignment mode steps back from the caret over '=' and line terminators to the
                 // assigned-to token, then uses its last character with beforeOffset off.
-                while (s.Token.ID == (int)VBSTokenID.Equality ||
-                       s.Token.ID == (int)VBSTokenID.LineTerminator || s.Token.ID == (int)VBSTokenID.Equality) 
+                while (s.Token.ID == VBSTokenID.Equality ||
+                       s.Token.ID == VBSTokenID.LineTerminator || s.Token.ID == VBSTokenID.Equality) 
                 {
                     s.ReadTokenReverse();
                 }
@@ -1088,12 +1088,11 @@ namespace LangAddOn.VBSAddOn
                             // handler is invoked directly with a synthetic item built from the
                             // result set.
                             if (rs.AlternativeInterfaces.Count == 1) {
-                                TypelibHelper.ResultSet sc = rs;
-                                if(sc != null) {
-                                    ToolStripMenuItem mnuItem = new ToolStripMenuItem(sc.TypeInfoName);
+                                if(rs != null) {
+                                    ToolStripMenuItem mnuItem = new ToolStripMenuItem(rs.TypeInfoName);
 
                                     
-                                    AdditionIntelliSenseInfos lAddInfos = new AdditionIntelliSenseInfos(sc, syntaxEditor);
+                                    AdditionIntelliSenseInfos lAddInfos = new AdditionIntelliSenseInfos(rs, syntaxEditor);
                                     mnuItem.Tag = lAddInfos;
 
                                     if (intelliMode == enumIntelliMode.eIntelliModeCompleteWord) {
@@ -1477,8 +1476,8 @@ namespace LangAddOn.VBSAddOn
                     int iOff = textStream.Offset;
 
                     // Correct offset for imbedded intelli completion infopopups
-                    if ((int)VBSTokenID.OpenParenthesis == textStream.Token.ID && 
-                        (int)VBSTokenID.Whitespace == textStream.ReadTokenReverse().ID) {
+                    if (VBSTokenID.OpenParenthesis == textStream.Token.ID && 
+                        VBSTokenID.Whitespace == textStream.ReadTokenReverse().ID) {
                         beforeOffset = textStream.Offset;
                     }
                     // Restores the stream after looking back one token.
@@ -1575,21 +1574,21 @@ namespace LangAddOn.VBSAddOn
                         if (definition != null && definition.ParentToken != null) {
 
                             if ((definition.RootToken.LibrarySourceType == TokenDefinition.LibSource.eFileBased)) {
-                                string LongTypeLibName = definition.ParentToken.DefinedInInterfaceNameSimplified;
+                                string definingInterfaceName = definition.ParentToken.DefinedInInterfaceNameSimplified;
                                 string myTokenStr = definition.TokenText;
 
                                 string DocFile = definition.RootToken.LibrarySource;
                                 DocFile = AdditionalIntelliInfos.FindCorrespondingDocInfoFile(syntaxEditor, DocFile);
                                 
                                 if(!String.IsNullOrEmpty(DocFile)) {
-                                    infoObj = AdditionalIntelliInfos.GetQuickInfo(syntaxEditor, LongTypeLibName, myTokenStr, DocFile);
+                                    infoObj = AdditionalIntelliInfos.GetQuickInfo(syntaxEditor, definingInterfaceName, myTokenStr, DocFile);
                                 
                                     // When the declared interface has no entry, alternative
                                     // interfaces are tried in order, and the first match is used.
                                     if (infoObj == null && definition.ParentToken != null && definition.ParentToken.AlternativeInterfacesAvailable == true) {
                                         foreach (string interfaceName in definition.ParentToken.AlternativeInterfaces) {
-                                            LongTypeLibName = interfaceName;
-                                            infoObj = AdditionalIntelliInfos.GetQuickInfo(syntaxEditor, LongTypeLibName, myTokenStr, DocFile);
+                                            definingInterfaceName = interfaceName;
+                                            infoObj = AdditionalIntelliInfos.GetQuickInfo(syntaxEditor, definingInterfaceName, myTokenStr, DocFile);
                                             if (infoObj != null) {
                                                 break;
                                             }
@@ -1654,13 +1653,13 @@ namespace LangAddOn.VBSAddOn
                     tok = textStream.ReadTokenReverse();
                     switch (tok.ID) 
                     {
-                        case (int)VBSTokenID.CloseParenthesis:
-                        case (int)VBSTokenID.CloseCurlyBrace:
+                        case VBSTokenID.CloseParenthesis:
+                        case VBSTokenID.CloseCurlyBrace:
                             // Closed groups are jumped over, so in "f(a, g(b), " the search skips
                             // g(b) and stops at f's parenthesis.
                             textStream.GoToPreviousMatchingToken(tok);
                             break;
-                        case (int)VBSTokenID.OpenParenthesis:
+                        case VBSTokenID.OpenParenthesis:
                             // The argument list starts just after the '(' that was found.
                             iParamOffset = tok.EndOffset;
                             iFound = true;
