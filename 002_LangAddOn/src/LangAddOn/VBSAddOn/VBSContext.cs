@@ -26,45 +26,45 @@ namespace LangAddOn.VBSAddOn
 		}
 
 		// Token ids of the VBScript lexer
-		private const int DefaultLexicalStateId = 0;
-		private const int TokenWhitespace = 2;
-		private const int TokenLineTerminator = 3;
-		private const int TokenCommentStart = 4;
+		private const int DefaultLexicalStateId = VBSLexicalStateID.Default;
+		private const int TokenWhitespace = VBSTokenID.Whitespace;
+		private const int TokenLineTerminator = VBSTokenID.LineTerminator;
+		private const int TokenCommentStart = VBSTokenID.SingleLineComment;
 		private const int TokenCommentText = 5;
-		private const int TokenDecimalIntegerLiteral = 9;
-		private const int TokenHexadecimalIntegerLiteral = 10;
+		private const int TokenDecimalIntegerLiteral = VBSTokenID.DecimalIntegerLiteral;
+		private const int TokenHexadecimalIntegerLiteral = VBSTokenID.HexadecimalIntegerLiteral;
 		private const int TokenRealLiteral = 11;
 		private const int TokenDateLiteral = 12;
 		private const int TokenStringStart = 13;
-		private const int TokenStringLiteral = 14;
+		private const int TokenStringLiteral = VBSTokenID.StringLiteral;
 		private const int TokenStringEnd = 15;
-		private const int TokenIdentifier = 16;
-		private const int TokenKeywordRangeStart = 17;
+		private const int TokenIdentifier = VBSTokenID.Identifier;
+		private const int TokenKeywordRangeStart = VBSTokenID.KeywordStart;
 		private const int TokenBlockKeyword = 23;
 		private const int TokenMe = 43;
 		private const int TokenStatementKeyword = 51;
-		private const int TokenNew = 52;
-		private const int TokenScriptInclude = 67;
-		private const int TokenKeywordRangeEnd = 85;
+		private const int TokenNew = VBSTokenID.New;
+		private const int TokenScriptInclude = VBSTokenID.ScriptInclude;
+		private const int TokenKeywordRangeEnd = VBSTokenID.KeywordEnd;
 		private const int TokenComma = 88;
-		private const int TokenCloseParenthesis = 89;
-		private const int TokenDot = 93;
-		private const int TokenMinus = 100;
+		private const int TokenCloseParenthesis = VBSTokenID.CloseParenthesis;
+		private const int TokenDot = VBSTokenID.Dot;
+		private const int TokenMinus = VBSTokenID.Subtraction;
 		private const int TokenIncludeStart = 105;
 
 		// Values of library enumerations used by the resolver
-		private const DotNetContextItemType NumericLiteralItemType = (DotNetContextItemType)3;
-		private const DotNetContextItemType StringLiteralItemType = (DotNetContextItemType)12;
-		private const OperatorType AssignOperatorType = (OperatorType)29;
-		private const ParameterModifiers ByRefParameterModifier = (ParameterModifiers)1;
-		private const Modifiers PrivateModifier = (Modifiers)1;
-		private const DotNetNodeType SimpleNameNodeType = (DotNetNodeType)22;
+		private const DotNetContextItemType NumericLiteralItemType = DotNetContextItemType.Number;
+		private const DotNetContextItemType StringLiteralItemType = DotNetContextItemType.String;
+		private const OperatorType AssignOperatorType = OperatorType.ObjectAssignment;
+		private const ParameterModifiers ByRefParameterModifier = ParameterModifiers.ByRef;
+		private const Modifiers PrivateModifier = Modifiers.Private;
+		private const DotNetNodeType SimpleNameNodeType = DotNetNodeType.SimpleName;
 
 		// Image indexes of the member list
-		private const int ParameterImageIndex = 6;
-		private const int MethodImageIndex = 7;
-		private const int ClassImageIndex = 9;
-		private const int GlobalVariableImageIndex = 19;
+		private const int ParameterImageIndex = (int)IntelliHelper.eStyle.VBSMethodArgument;
+		private const int MethodImageIndex = (int)IntelliHelper.eStyle.VBSMethod;
+		private const int ClassImageIndex = (int)IntelliHelper.eStyle.VBSClass;
+		private const int GlobalVariableImageIndex = (int)IntelliHelper.eStyle.DDGlobalVariable;
 
 		internal VBSContext(int targetOffset) : this(targetOffset, VBSContextType.None, null)
 		{
@@ -80,8 +80,7 @@ namespace LangAddOn.VBSAddOn
 			TextStream textStreamAtOffset = document.GetTextStream(offset);
 			// For parameter info the stream is left where it is, because the caller's offset
 			// already points at the token to start from.
-			bool bTest = CP.forParameterInfo;
-			if( !bTest )
+			if( !CP.forParameterInfo )
 			{
 				// When the offset is exactly at a token start, the token that ends at the caret is
 				// the previous one, so step back one token. Otherwise rewind to the start of the
@@ -536,7 +535,7 @@ namespace LangAddOn.VBSAddOn
 						if (!flag)
 						{
 							string simpleAccessName = null;
-							VBSContextItem contextItem = this.Items[0] as VBSContextItem;
+							VBSContextItem contextItem = this.Items[0];
 							if (contextItem != null && contextItem.Text != null)
 							{
 								TokenDefinition rootToken = null;
@@ -560,7 +559,7 @@ namespace LangAddOn.VBSAddOn
 								{
 									for (int n = 0; n < this.Items.Length; n++)
 									{
-										contextItem = (this.Items[n] as VBSContextItem);
+										contextItem = this.Items[n];
 										if (contextItem != null)
 										{
 											TokenDefinition tk = new TokenDefinition(contextItem.Text);
@@ -1238,7 +1237,7 @@ namespace LangAddOn.VBSAddOn
 							IAstNode IterationNode = simpleName;
                             // The loop climbs one parent per step and ends at the root or at the
                             // first scope that resolves the name.
-                            while( (((object)resultContextNode) == null ) && IterationNode.ParentNode != null )
+                            while( (resultContextNode == null) && IterationNode.ParentNode != null )
 							{
 								if( ( IterationNode.ParentNode is VBSCompilationUnit || VBSContext.IsNodeAbletoDefineOwnMemberVars( ref counter, IterationNode.ParentNode ) ) )
 								{									
@@ -1476,7 +1475,7 @@ namespace LangAddOn.VBSAddOn
 			{
 				bool flag = true;
 				// The method's own body is skipped, so recursive calls never count as callers.
-				if ((object)searchNode == (object)calledMethod)
+				if (searchNode == calledMethod)
 				{
 					// Calls inside the method itself are not searched
 				}
@@ -1606,7 +1605,6 @@ namespace LangAddOn.VBSAddOn
 			using( new StackCounterHelper(ref counter) )
 			{
 				rootTokenDefinition = null;
-				bool flag = false;
                 IAstNodeList pars = invocationExpression.Arguments;
 				// CreateObject takes one or two arguments. Only the first, the ProgID literal, is
 				// read.
@@ -1646,7 +1644,7 @@ namespace LangAddOn.VBSAddOn
 						}
 					}
 				}
-				return flag;
+				return false;
 			}
 		}
 
@@ -1682,17 +1680,17 @@ namespace LangAddOn.VBSAddOn
 										StringBuilder intelliPromptDescription = new StringBuilder();
 										eItemType type = VBSContext.BuildMethodOrPropertyPrototype(vbsMethodOrProp, ref intelliPromptDescription);
 										memberItem = new ActiproSoftware.SyntaxEditor.IntelliPromptMemberListItem(vbsMethodOrProp.Name.Text, vbsMethodOrProp.ImageIndex);
-										IntelliPromptMemberListItemContext murItemContext = null;
+										IntelliPromptMemberListItemContext itemContext = null;
 										if( type == eItemType.Property )
 										{
-											murItemContext = new IntelliPromptMemberListItemContext(IntelliHelper.eStyle.VBSClassProperty, oTokenDefition);
+											itemContext = new IntelliPromptMemberListItemContext(IntelliHelper.eStyle.VBSClassProperty, oTokenDefition);
 										}
 										else
 										{
-											murItemContext = new IntelliPromptMemberListItemContext(IntelliHelper.eStyle.VBSMethod, oTokenDefition);
+											itemContext = new IntelliPromptMemberListItemContext(IntelliHelper.eStyle.VBSMethod, oTokenDefition);
 										}
-										murItemContext.ItemPrototype = intelliPromptDescription.ToString();
-										memberItem.Tag = murItemContext;
+										itemContext.ItemPrototype = intelliPromptDescription.ToString();
+										memberItem.Tag = itemContext;
 										// The list is keyed by name, so the first declaration of a
 										// name is kept and any later one is ignored.
 										if( !sortedMemberList.Contains(memberItem.Text) )
@@ -1714,9 +1712,9 @@ namespace LangAddOn.VBSAddOn
 											StringBuilder intelliPromptDescription = new StringBuilder();
 											intelliPromptDescription.Append( "<span style=\"color:Blue; font-weight:bold;\">" + varDecl.Name.Text + "</span>" );										
 											memberItem = new ActiproSoftware.SyntaxEditor.IntelliPromptMemberListItem(varDecl.Name.Text, varDecl.ImageIndex);
-											IntelliPromptMemberListItemContext murItemContext = new IntelliPromptMemberListItemContext(IntelliHelper.eStyle.VBSClassVariable, oTokenDefition);
-											murItemContext.ItemPrototype = intelliPromptDescription.ToString();
-											memberItem.Tag = murItemContext;
+											IntelliPromptMemberListItemContext itemContext = new IntelliPromptMemberListItemContext(IntelliHelper.eStyle.VBSClassVariable, oTokenDefition);
+											itemContext.ItemPrototype = intelliPromptDescription.ToString();
+											memberItem.Tag = itemContext;
 											if( !sortedMemberList.Contains(memberItem.Text) )
 											{
 												sortedMemberList.Add(memberItem.Text, memberItem);
@@ -1776,18 +1774,18 @@ namespace LangAddOn.VBSAddOn
 							if( tmpPar.Modifiers == ByRefParameterModifier )
 								bOptional = false;
 							sgFuncProtType.Append( DocuFormatter.BuildArgumentHeader(bOptional, false) );
-							string argTypeName = "";
+							string argName = "";
 							if( !string.IsNullOrEmpty( tmpPar.Name) )
 							{
-								argTypeName = tmpPar.Name;
+								argName = tmpPar.Name;
 							}
 							else
 							{
-								argTypeName = "???";
+								argName = "???";
 							}
-							sgFuncProtType.Append(DocuFormatter.BuildArgumentBody(argTypeName));
-							string argName = "Variant";
-							sgFuncProtType.Append( DocuFormatter.BuildArgumentFooter(argName, false, false) );
+							sgFuncProtType.Append(DocuFormatter.BuildArgumentBody(argName));
+							string argTypeName = "Variant";
+							sgFuncProtType.Append( DocuFormatter.BuildArgumentFooter(argTypeName, false, false) );
 						}
 
 						// i counts from 1, so no comma follows the last parameter.
@@ -1981,8 +1979,8 @@ namespace LangAddOn.VBSAddOn
 							strText = (node as VBSClassDeclaration).Name.Text;
 
 							memberItem = new ActiproSoftware.SyntaxEditor.IntelliPromptMemberListItem(strText, ClassImageIndex);
-							IntelliPromptMemberListItemContext murClass = new IntelliPromptMemberListItemContext(IntelliHelper.eStyle.VBSClass, null);
-							memberItem.Tag = murClass;
+							IntelliPromptMemberListItemContext classItemContext = new IntelliPromptMemberListItemContext(IntelliHelper.eStyle.VBSClass, null);
+							memberItem.Tag = classItemContext;
 
 							memberListItemHashtable[strText] = memberItem;
 							break;
@@ -1991,12 +1989,12 @@ namespace LangAddOn.VBSAddOn
 							VBSMethodDeclaration funcDeclr = node as VBSMethodDeclaration;
 							strText = funcDeclr.Name.Text;
 							memberItem = new ActiproSoftware.SyntaxEditor.IntelliPromptMemberListItem(strText, MethodImageIndex);
-							IntelliPromptMemberListItemContext murFuncDecl = new IntelliPromptMemberListItemContext(IntelliHelper.eStyle.VBSMethod, null);
+							IntelliPromptMemberListItemContext methodItemContext = new IntelliPromptMemberListItemContext(IntelliHelper.eStyle.VBSMethod, null);
 
 							StringBuilder sgFuncProtType = new StringBuilder();
                             VBSContext.BuildMethodOrPropertyPrototype(funcDeclr, ref sgFuncProtType);
-							murFuncDecl.ItemPrototype = sgFuncProtType.ToString();
-							memberItem.Tag = murFuncDecl;
+							methodItemContext.ItemPrototype = sgFuncProtType.ToString();
+							memberItem.Tag = methodItemContext;
 							memberListItemHashtable[strText] = memberItem;
 							break;
 
@@ -2097,7 +2095,7 @@ namespace LangAddOn.VBSAddOn
 
             if( vbsMethod != null )
             {
-				IntelliHelper.eStyle liexStyle = IntelliHelper.eStyle.None;
+				IntelliHelper.eStyle itemStyle = IntelliHelper.eStyle.None;
 				string name = "";
 				// A property is listed under the name of its first accessor found, in the order
 				// Get, Let, Set.
@@ -2116,19 +2114,19 @@ namespace LangAddOn.VBSAddOn
 					if( vbsMethod != null && vbsMethod.Name != null)
 					{
 						name = vbsMethod.Name.Text;
-						liexStyle = IntelliHelper.eStyle.VBSClassProperty;
+						itemStyle = IntelliHelper.eStyle.VBSClassProperty;
 					}
 				}
 				else if( vbsMethod.Name != null ) // Class Decl has no name
 				{
 					name = vbsMethod.Name.Text;
-					liexStyle = IntelliHelper.eStyle.VBSMethod;
+					itemStyle = IntelliHelper.eStyle.VBSMethod;
 				}
 
-				if( ! string.IsNullOrEmpty(name) && liexStyle != IntelliHelper.eStyle.None )
+				if( ! string.IsNullOrEmpty(name) && itemStyle != IntelliHelper.eStyle.None )
 				{
-					ActiproSoftware.SyntaxEditor.IntelliPromptMemberListItem function = new ActiproSoftware.SyntaxEditor.IntelliPromptMemberListItem(name, (int)liexStyle);
-					function.Tag = new IntelliPromptMemberListItemContext(liexStyle,null);
+					ActiproSoftware.SyntaxEditor.IntelliPromptMemberListItem function = new ActiproSoftware.SyntaxEditor.IntelliPromptMemberListItem(name, (int)itemStyle);
+					function.Tag = new IntelliPromptMemberListItemContext(itemStyle,null);
 					memberListItemHashtable[name] = function;
 				}
             }
