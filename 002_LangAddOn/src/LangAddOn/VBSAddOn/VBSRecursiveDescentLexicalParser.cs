@@ -81,7 +81,7 @@ namespace LangAddOn.VBSAddOn
 			// This is set by a line continuation and cleared by the next line terminator. While it
 			// is set, comments and ordinary tokens are swallowed so that the continued lines read
 			// as one.
-			bool skipComments = false;
+			bool inLineContinuation = false;
 			while (!this.IsAtEnd) {
 				
 				// Tokens come through the manager rather than straight from the reader, so a
@@ -99,7 +99,7 @@ namespace LangAddOn.VBSAddOn
 							// Documentation text is gathered only on committed reads and outside a
 							// continued line. Otherwise lookahead would append the same text
 							// twice.
-							if ((skipComments) || (this.TextBufferReader.HasStackEntries)) break;
+							if ((inLineContinuation) || (this.TextBufferReader.HasStackEntries)) break;
 							
 							// Find the end of the line
 							StringBuilder buffer = new StringBuilder();
@@ -123,7 +123,7 @@ namespace LangAddOn.VBSAddOn
 						case VBSTokenID.LineContinuation:
 							// The continuation token itself is never returned. The default branch
 							// also swallows the terminator that ends the continuation.
-							skipComments = true;
+							inLineContinuation = true;
 							break;
 
 						// Comments
@@ -131,7 +131,7 @@ namespace LangAddOn.VBSAddOn
 						// Both comment kinds are stored as single-line comments holding their full
 						// source text.
 						case VBSTokenID.RemComment:
-							if (skipComments) break;
+							if (inLineContinuation) break;
 							
 							// Close any pending documentation comment
 							this.CloseDocumentationComment();
@@ -153,10 +153,10 @@ namespace LangAddOn.VBSAddOn
 							// The line terminator that clears the flag is also swallowed. A
 							// continued statement therefore yields no terminator between its
 							// lines.
-							if (skipComments) {
+							if (inLineContinuation) {
 								// New line which terminates a line continuation
 								if (result.ID == VBSTokenID.LineTerminator)
-									skipComments = false;
+									inLineContinuation = false;
 								break;
 							}
 							
