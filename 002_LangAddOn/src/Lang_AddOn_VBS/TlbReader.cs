@@ -478,8 +478,8 @@ namespace Lang_AddOn_VBS
             {
                 // find the type vt_userdefined
                 //Get a reference to the returntype coclass using the int handle from typedesc lpvalue
-                Int64 ItypeInfo = (Int64)TempTypeDesc.lpValue;
-                typeInfo.GetRefTypeInfo((int)ItypeInfo, out ReturnType.TypeInfo);
+                Int64 hRefType = (Int64)TempTypeDesc.lpValue;
+                typeInfo.GetRefTypeInfo((int)hRefType, out ReturnType.TypeInfo);
             }
 
             if (ReturnType.TypeInfo != null)
@@ -503,9 +503,7 @@ namespace Lang_AddOn_VBS
 
         public ReturnType GetReturnTypeForFUNCDESC(ITypeInfo typeInfo, FUNCDESC funcDesc)
         {
-            ReturnType ReturnType = new ReturnType();
-            TYPEDESC typeDesc = funcDesc.elemdescFunc.tdesc;
-            ReturnType = GetReturnTypeForElement(typeInfo, typeDesc);
+            ReturnType ReturnType = GetReturnTypeForElement(typeInfo, funcDesc.elemdescFunc.tdesc);
 
             //Some functions are marked as vt_void but they actually return a value by marking the
             //last parameter as vt_fret as in the case of some events 
@@ -515,12 +513,11 @@ namespace Lang_AddOn_VBS
                 for (int index = 0; index < NumParams; index++)
                 {
                     IntPtr PtrArray = funcDesc.lprgelemdescParam;
-                    int ArraySize = Marshal.SizeOf(default(ELEMDESC));
+                    int elemDescSize = Marshal.SizeOf(default(ELEMDESC));
                     // The parameter descriptors form one unmanaged array, so entry n starts at
                     // lprgelemdescParam plus n times the ELEMDESC size. Example: with a 16-byte
                     // ELEMDESC, parameter 2 starts at offset 32.
-                    ELEMDESC ElemDesc = (ELEMDESC)Marshal.PtrToStructure(PtrArray + (index * ArraySize), typeof(ELEMDESC));
-                    IntPtr Pidlin = IntPtr.Zero;
+                    ELEMDESC ElemDesc = (ELEMDESC)Marshal.PtrToStructure(PtrArray + (index * elemDescSize), typeof(ELEMDESC));
                     if ((ElemDesc.desc.paramdesc.wParamFlags & PARAMFLAG.PARAMFLAG_FRETVAL) == PARAMFLAG.PARAMFLAG_FRETVAL)
                     {
                         if ((ElemDesc.desc.paramdesc.wParamFlags & PARAMFLAG.PARAMFLAG_FOUT) == PARAMFLAG.PARAMFLAG_FOUT)
@@ -554,8 +551,8 @@ namespace Lang_AddOn_VBS
                     }
                     if (tDesc.vt == (int)VarEnum.VT_USERDEFINED) //29
                     {
-                        Int64 itypeInfo = (Int64)tDesc.lpValue;
-                        ResolvedTypeInfo.GetRefTypeInfo((int)itypeInfo, out ITypeInfo refTypeInfo);
+                        Int64 hRefType = (Int64)tDesc.lpValue;
+                        ResolvedTypeInfo.GetRefTypeInfo((int)hRefType, out ITypeInfo refTypeInfo);
                         ResolvedTypeInfo = refTypeInfo;
                     }
                     else
@@ -667,8 +664,7 @@ namespace Lang_AddOn_VBS
 
         public bool ContainsMember(ITypeInfo typeInfo, string memberName, out ReturnType returnType)
         {
-            TYPEATTR typeAttr = new TYPEATTR();
-            GetTypeAttr(typeInfo, out typeAttr);
+            GetTypeAttr(typeInfo, out TYPEATTR typeAttr);
 
             if (ContainsMemberInFuncs(typeInfo, typeAttr, memberName, out returnType))
             {
@@ -680,7 +676,6 @@ namespace Lang_AddOn_VBS
 
         public bool ContainsMemberInFuncs(ITypeInfo typeInfo, TYPEATTR typeAttr, string memberName, out ReturnType returnType)
         {
-            bool ret = false;
             returnType = new ReturnType();
             short funcs = typeAttr.cFuncs;
             for (int i = 0; i < funcs; i++)
@@ -701,12 +696,11 @@ namespace Lang_AddOn_VBS
                 }
             }
 
-            return ret;
+            return false;
         }
 
         public bool ContainsMemberInVars(ITypeInfo typeInfo, TYPEATTR typeAttr, string memberName, out ReturnType returnType)
         {
-            bool ret = false;
             returnType = new ReturnType();
             short vars = typeAttr.cVars;
             for (int i = 0; i < vars; i++)
@@ -723,7 +717,7 @@ namespace Lang_AddOn_VBS
                 }
             }
 
-            return ret;
+            return false;
         }
 
 
@@ -789,11 +783,9 @@ namespace Lang_AddOn_VBS
                                     {
                                         pName = Names[parameterIndex + 1];
                                     }
-                                    IntPtr PtrElemDesc = IntPtr.Zero;
-                                    IntPtr PidlIn = funcDesc.lprgelemdescParam;
-                                    int ArraySize = Marshal.SizeOf(default(ELEMDESC));
-                                    elemDesc = (ELEMDESC)Marshal.PtrToStructure(PidlIn + (parameterIndex * ArraySize), typeof(ELEMDESC));
-                                    IntPtr Pidlin = IntPtr.Zero;
+                                    IntPtr paramElemDescs = funcDesc.lprgelemdescParam;
+                                    int elemDescSize = Marshal.SizeOf(default(ELEMDESC));
+                                    elemDesc = (ELEMDESC)Marshal.PtrToStructure(paramElemDescs + (parameterIndex * elemDescSize), typeof(ELEMDESC));
                                     // A retval parameter is the actual return value, not an
                                     // argument a script passes. It is left out of Parameters and
                                     // subtracted from ParamCount. Example: cParams 2 with one
