@@ -140,6 +140,14 @@ namespace Part002.Tests
             HostEditor unknown = At(ClassScript + "nothingKnown");
             unknown.TypeText(".");
             Assert.False(unknown.IntelliPrompt.MemberList.Visible);
+
+            // '=' looks back at the assigned-to name in any editor document, not only the host's.
+            HostEditor plain = new HostEditor { Document = new Document() };
+            new LanguageVBSAddonDIAdem().LoadLangAddOnInEditor(plain);
+            plain.Document.Text = ClassScript + "counter ";
+            plain.Caret.Offset = plain.Document.Length;
+            plain.TypeText("=");
+            Assert.EndsWith("counter =", plain.Document.Text);
         }
     }
 }

@@ -55,6 +55,13 @@ namespace Part002.Tests
             // A member takes the colour of the object its chain starts with.
             Assert.Equal("DIAdemObjects", style("Root").Key);
             Assert.Equal("DefaultStyle", style("unknownName").Key);
+
+            // Without extensions every token gets the language's own default style (recorded: an
+            // endless recursion's exception would not be reported).
+            VBSSyntaxLanguage bare = new VBSSyntaxLanguage();
+            HighlightingStyle bareStyle = null;
+            Assert.Null(Record.Exception(() => bareStyle = bare.GetHighlightingStyle(editor.TokenAt("If"))));
+            Assert.Same(bare.HighlightingStyles["DefaultStyle"], bareStyle);
         }
 
         private class PaintableItem : MenuItemOwnerDraw

@@ -550,11 +550,12 @@ namespace LangAddOn.VBSAddOn
         /// <param name="token">the character token</param>
         /// <returns>the HighlightingStyle defined for the given highlighting key</returns>
         protected virtual HighlightingStyle GetHighlightingStyleByKey(string highlightKey, ref IToken token) {
-            // Style keys that the extensions do not define resolve to "DefaultStyle".
+            // Style keys that the extensions do not define resolve to "DefaultStyle", and that one,
+            // when the extensions do not define it either, to the language's own.
             if (LanguageVBSExtensions != null && this.LanguageVBSExtensions.HighlightingStyles.Contains(highlightKey)) {
                 return LanguageVBSExtensions.HighlightingStyles[highlightKey];
             } else {
-                return GetHighlightingStyleByKey("DefaultStyle", ref token);
+                return highlightKey == "DefaultStyle" ? this.HighlightingStyles[highlightKey] : GetHighlightingStyleByKey("DefaultStyle", ref token);
             }
         }
 
@@ -989,7 +990,7 @@ namespace LangAddOn.VBSAddOn
                 targetTextRangeForCompleteWord = VBSContext.FindTargetTextRange(ref syntaxEditor, true);
                 offset = targetTextRangeForCompleteWord.StartOffset;
             } else if(intelliMode == enumIntelliMode.eIntelliModeAssignment) {
-                TextStream s = this.document.GetTextStream(syntaxEditor.Caret.Offset - 1);
+                TextStream s = syntaxEditor.Document.GetTextStream(syntaxEditor.Caret.Offset - 1);
                 // Assignment mode steps back from the caret over '=' and line terminators to the
                 // assigned-to token, then uses its last character with beforeOffset off.
                 while (s.Token.ID == VBSTokenID.Equality ||
