@@ -847,8 +847,8 @@ namespace Lang_AddOn_VBS
                             try
                             {
                                 Variant ConstValue = Marshal.PtrToStructure<Variant>(varDesc.desc.lpvarValue);
-                                // Only the 16-bit iVal field of the constant's VARIANT is read.
-                                memberInfo.ConstValue = ConstValue.iVal;
+                                // 32-bit constants are read from lVal, the others from the 16-bit iVal field.
+                                memberInfo.ConstValue = ConstValue.vt == (ushort)VarEnum.VT_I4 || ConstValue.vt == (ushort)VarEnum.VT_INT ? ConstValue.lVal : ConstValue.iVal;
                             }
                             catch (Exception)
                             {
