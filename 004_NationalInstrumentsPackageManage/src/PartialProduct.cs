@@ -18,8 +18,6 @@ namespace NationalInstruments.PackageManagement.Deployment
         public PartialProduct(string name, string description, string majorVersion, PartialSource mainSource)
             : base(name, description, majorVersion, mainSource)
         {
-            // Only this constructor sets PartialOnly. The constructor taking a main package and
-            // several sources leaves it at whatever the base class sets.
             PartialOnly = true;
         }
 
@@ -34,6 +32,7 @@ namespace NationalInstruments.PackageManagement.Deployment
         public PartialProduct(string name, string description, string majorVersion, PackageId mainPackage, IEnumerable<PartialSource> sources)
             : base(name, description, majorVersion, mainPackage, sources)
         {
+            PartialOnly = true;
         }
     }
 }

@@ -89,6 +89,7 @@ namespace Part004.Tests
                 var products = s.ReadSuite().SuiteContents;
                 Assert.Equal(new[] { "app-1.0-feed", s.Feed }, new[] { products[0].Feeds.Single().Name, products[0].Feeds[0].Path });
                 Assert.True(partial.PartialOnly);
+                Assert.True(new PartialProduct("Partial", "From feeds", "1", Id("app", "1.0"), new[] { new PartialSource(Id("app", "1.0"), s.Feed) }).PartialOnly);
 
                 // The absolute feed lists the package from a snapshot of the source feed in the pool.
                 var feedDir = Path.Combine(s.Out, "bin", products[1].Feeds.Single().Path);
